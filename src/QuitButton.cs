@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class QuitButton : MonoBehaviour {
+		private void OnClick() {
+				// Quitting goes through GameController.
+				GameController.Quit();
+		}
+}
