@@ -406,7 +406,7 @@ public class CampaignAndMissionRepository
 				DateTime.TryParse (PlayerPrefs.GetString(mission.Name+"_"+DATE_ACHIEVED), out dateAchieved);
 				ms.LastPlayedDate = dateAchieved;
 
-				// A NotPlayed value or an unknown stored value leaves status as MissionStatistic's
+				// A NeverPlayed value or an unknown stored value leaves status as MissionStatistic's
 				// constructor set it.
 				switch(PlayerPrefs.GetInt(mission.Name+"_"+MISSION_STATUS))
 				{
@@ -418,7 +418,7 @@ public class CampaignAndMissionRepository
 						ms.status = MissionStatistic.Status.Incomplete;
 						break;
 					
-					case (int)MissionStatistic.Status.NotPlayed:
+					case (int)MissionStatistic.Status.NeverPlayed:
 						Debug.LogError("Levels que nunca foram jogados nao deveriam estar persistidos.");
 						break;
 				}

@@ -1,0 +1,26 @@
+using UnityEngine;
+
+/// <summary>
+/// A yes/cancel dialog: the answer is sent by name (yesFunction or cancelFunction) to eventReceiver,
+/// then the box destroys itself. Its buttons reach it through AlertBoxButton.
+/// </summary>
+public class AlertBoxController : MonoBehaviour {
+
+	public UILabel textLabel;
+	public GameObject eventReceiver;
+	public string yesFunction;
+	public string cancelFunction;
+
+	public void OnYes() {
+		Answer(yesFunction);
+	}
+
+	public void OnCancel() {
+		Answer(cancelFunction);
+	}
+
+	private void Answer(string functionName) {
+		eventReceiver.SendMessage(functionName);
+		Destroy(gameObject);
+	}
+}
