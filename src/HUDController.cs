@@ -27,6 +27,7 @@ public class HUDController : MonoBehaviour {
 	public GameObject[]			specialButtonPods = new GameObject[3];
 	public UILabel 				droneLifePercent;
 	public UILabel 				dronesAvailable;
+	public UILabel 				missionScore;
 	public UISprite 			drone;
 	public UISprite				shieldLargeRing;
 	public UISprite				shieldMediumRing;
@@ -59,6 +60,7 @@ public class HUDController : MonoBehaviour {
 	}
 	
 	public void UpdateScore(int score) {
+		missionScore.text = score.ToString();
 	}
 	
 	public void UpdateDronesAvailable(int dronesAvailable) {
