@@ -11,7 +11,7 @@ public static class Levels {
 
 	public const string MainScreen = "Main Screen";
 	public const string GameScreen = "Game Screen";
-	public const string NovaCode = "FTR_NOVA_CANNON";
+	public const string NovaCode = "FTR_NOVA_CANNON", MissileCode = "FTR_MISSILE_LAUNCHER";
 	/// <summary>World z of the trigger nodes (the proximity trigger rides far ahead of the game box).</summary>
 	public const float CommAt = 80f, SpawnAt = 110f, SpeedAt = 190f, EndAt = 300f;
 
@@ -128,6 +128,7 @@ public static class Levels {
 		GameObject p = panel.gameObject;
 		hud.drone = Sprite(p, "Drone Icon");
 		hud.droneLifePercent = Label(p, "Drone Life");
+		hud.missionScore = Label(p, "Score");
 		hud.dronesAvailable = Label(p, "Drones Available");
 		hud.shieldSmallRing = Sprite(p, "Shield Small Ring");
 		hud.shieldMediumRing = Sprite(p, "Shield Medium Ring");
@@ -138,8 +139,9 @@ public static class Levels {
 		hud.topLeftTable = Obj("Top Left Table", p);
 		hud.topLeftTable.AddComponent<UITable>();
 		hud.specialWeaponButtonPrefab = specialButton;
-		hud.specialWeaponButtonConfigs = new[] { new SpecialWeaponButtonConfig {
-			weaponCode = NovaCode, inactiveButtonSpriteName = "btn_nova_inactive", activeButtonSpriteName = "btn_nova_active" } };
+		hud.specialWeaponButtonConfigs = new[] {
+			new SpecialWeaponButtonConfig { weaponCode = NovaCode, inactiveButtonSpriteName = "btn_nova_off", activeButtonSpriteName = "btn_nova_on" },
+			new SpecialWeaponButtonConfig { weaponCode = MissileCode, inactiveButtonSpriteName = "btn_missile_off", activeButtonSpriteName = "btn_missile_on" } };
 		hud.specialButtonPods = new[] { Obj("Special Pod 1", p), Obj("Special Pod 2", p), Obj("Special Pod 3", p) };
 	}
 
@@ -317,7 +319,7 @@ public static class Levels {
 
 	/// <summary>
 	/// "Fighter Drone" (DroneConfigController keys its extra rows on the prefab's name): hull, weapon system with two
-	/// projectile cannons, a laser cannon, a missile launcher and the nova cannon, cargo bay and input controls.
+	/// projectile cannons, the drone laser cannon, the drone missile launcher and the nova cannon (the last two special weapons), cargo bay and input controls.
 	/// </summary>
 	static GameObject BuildDrone() {
 		GameObject go = Obj("Fighter Drone", null, "Player");
@@ -330,11 +332,13 @@ public static class Levels {
 		go.AddComponent<DroneControls>();
 		Gun<ProjectileCannon>(go, "Projectile Cannon L", -1f, "FTR_PROJECTILE_CANNON", projectile, 0.3f).upgradeAmmoMaterials = new Material[0];
 		Gun<ProjectileCannon>(go, "Projectile Cannon R", 1f, "FTR_PROJECTILE_CANNON", projectile, 0.3f).upgradeAmmoMaterials = new Material[0];
-		Gun<LaserCannon>(go, "Laser Cannon", 0f, "FTR_LASER_CANNON", laserBolt, 0.5f);
-		MissileLauncher launcher = Obj("Missile Launcher", go).AddComponent<MissileLauncher>();
-		launcher.weaponCode = "FTR_MISSILE_LAUNCHER";
+		Gun<DroneLaserCannon>(go, "Laser Cannon", 0f, "FTR_LASER_CANNON", laserBolt, 0.5f).upgradeAmmoMaterials = new Material[0];
+		DroneMissileLauncher launcher = Obj("Missile Launcher", go).AddComponent<DroneMissileLauncher>();
+		launcher.weaponCode = MissileCode;
 		launcher.ammoPrefab = missile;
 		launcher.targetTag = "Enemy";
+		launcher.buttonPosition = 1;
+		launcher.specialRechargingTime = 3f;
 		BlastCannon nova = Obj("Nova Cannon", go).AddComponent<BlastCannon>();
 		nova.weaponCode = NovaCode;
 		nova.ammoPrefab = novaBlast;

@@ -369,7 +369,8 @@ public class CampaignAndMissionRepository
 		// format. The reader parses it back with DateTime.TryParse.
 		PlayerPrefs.SetString(missionStat.Name+"_"+DATE_ACHIEVED, missionStat.LastPlayedDate.ToLongDateString());
 		PlayerPrefs.SetInt(missionStat.Name+"_"+MISSION_STATUS, (int)missionStat.status);
-		PlayerPrefs.SetInt(missionStat.Name+"_"+MISSION_SCORE, missionStat.GetScore());
+		// The base score is kept: the reader restores it as the base, and the modifier applies on reading.
+		PlayerPrefs.SetInt(missionStat.Name+"_"+MISSION_SCORE, missionStat.GetBaseMissionScore());
 		
 		int mobId = 0;
 		foreach(MobStat mobStat in missionStat.MobTable.Values)

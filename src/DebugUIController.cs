@@ -32,8 +32,9 @@ public class DebugUIController : MonoBehaviour {
 	}
 	private void UpdateFPS() {
 		timeleft -= Time.deltaTime;
-		// Adds the instantaneous frame rate scaled by timeScale. A paused game therefore reads 0.
-		accum += Time.timeScale/Time.deltaTime;
+		// Adds the instantaneous frame rate scaled by timeScale. A paused game (no frame time) adds 0,
+		// so it reads 0.
+		accum += Time.deltaTime > 0 ? Time.timeScale/Time.deltaTime : 0;
 		frames++;
 		
 		string lowFPSColor = "[009900]";

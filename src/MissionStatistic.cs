@@ -97,6 +97,10 @@ public class MissionStatistic
 		return CalculateScore(this.baseMisionScore);
 	}
 	
+	public int GetBaseMissionScore() {
+		return baseMisionScore;
+	}
+	
 	public void SetBaseMissionScore(int newMissionScore) {
 		this.baseMisionScore = newMissionScore;
 	}

@@ -9,8 +9,8 @@ namespace UnityEngine
 		internal GameObject go;
 		internal bool awoken, enabledState, started, queued;
 
-		internal override string GetName() => go != null ? go.name : "";
-		internal override void SetName(string value) { if (go != null) go.name = value; }
+		internal override string GetName() => (object)go != null ? go.name : "";
+		internal override void SetName(string value) { if ((object)go != null) go.name = value; }
 		internal virtual bool IsEnabled => true;
 
 		public GameObject gameObject => go;
@@ -29,8 +29,6 @@ namespace UnityEngine
 		public Animation animation => go.animation;
 		public ParticleSystem particleSystem => go.particleSystem;
 		public Renderer renderer => go.renderer;
-		public Camera camera => go.camera;
-		public Light light => go.light;
 
 		public void SendMessage(string methodName) => go.SendMessage(methodName);
 		public void SendMessage(string methodName, object value) => go.SendMessage(methodName, value);

@@ -226,7 +226,8 @@ namespace UnityEngine
 			}
 		}
 		static void LogException(Exception ex, string where) =>
-			Debug.LogError(ex.GetType().Name + " in " + where + ": " + ex.Message + "\n" + ex.StackTrace);
+			Debug.LogError(ex.GetType().Name + " in " + where + ": " + ex.Message + "\n" + string.Join("\n",
+				Array.FindAll((ex.StackTrace ?? "").Split('\n'), l => !l.Contains("System.Reflection.") && !l.Contains("InvokeStub_") && !l.Contains("UnityEngine.Engine."))));
 
 		internal static void Send(Component c, int msg, object arg = null)
 		{

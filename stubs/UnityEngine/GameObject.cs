@@ -70,8 +70,10 @@ namespace UnityEngine
 		}
 		public T GetComponentInChildren<T>()
 		{
-			T[] all = GetComponentsInChildren<T>();
-			return all.Length > 0 ? all[0] : default;
+			if (!activeInHierarchy) return default;
+			foreach (Component c in components) if (c is T t) return t;
+			foreach (Transform child in tr.children) { T t = child.go.GetComponentInChildren<T>(); if (t != null) return t; }
+			return default;
 		}
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false)
 		{
@@ -91,8 +93,6 @@ namespace UnityEngine
 		public Animation animation => GetComponent<Animation>();
 		public ParticleSystem particleSystem => GetComponent<ParticleSystem>();
 		public Renderer renderer => GetComponent<Renderer>();
-		public Camera camera => GetComponent<Camera>();
-		public Light light => GetComponent<Light>();
 
 		public void SendMessage(string methodName) => Send(methodName, false, null, SendMessageOptions.RequireReceiver);
 		public void SendMessage(string methodName, object value) => Send(methodName, true, value, SendMessageOptions.RequireReceiver);

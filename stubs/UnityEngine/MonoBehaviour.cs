@@ -29,7 +29,6 @@ namespace UnityEngine
 			return co;
 		}
 		public void StopCoroutine(string methodName) => Stop(co => co.methodName == methodName);
-		public void StopCoroutine(IEnumerator routine) => Stop(co => co.routine == routine);
 		public void StopAllCoroutines() => Stop(co => true);
 		void Stop(System.Predicate<Coroutine> which)
 		{
@@ -44,8 +43,6 @@ namespace UnityEngine
 		public void CancelInvoke(string methodName) => Engine.invokes.RemoveAll(i => ReferenceEquals(i.owner, this) && i.methodName == methodName);
 		public bool IsInvoking() => Engine.invokes.Exists(i => ReferenceEquals(i.owner, this));
 		public bool IsInvoking(string methodName) => Engine.invokes.Exists(i => ReferenceEquals(i.owner, this) && i.methodName == methodName);
-
-		public static void print(object message) => Debug.Log(message);
 	}
 
 	/// <summary>Base of what a coroutine may yield.</summary>

@@ -66,8 +66,6 @@ namespace UnityEngine
 			get { Check(); return on ? t0 + (Time.time - start) * speedRaw : t0; }
 			set { t0 = value; start = Time.time; }
 		}
-		public float normalizedTime { get => length > 0f ? time / length : 0f; set => time = value * length; }
-		public bool enabled { get { Check(); return on; } set { if (value) Play(); else on = false; } }
 		internal bool Playing { get { Check(); return on; } }
 
 		void Check()
@@ -116,9 +114,7 @@ namespace UnityEngine
 			return true;
 		}
 		public void CrossFade(string animation) => Play(animation);
-		public void CrossFade(string animation, float fadeLength) => Play(animation);
 		public void Stop() { foreach (AnimationState s in states.Values) s.Stop(); }
-		public void Stop(string name) => this[name]?.Stop();
 		public void Sample() { }
 		public bool isPlaying { get { foreach (AnimationState s in states.Values) if (s.Playing) return true; return false; } }
 		public bool IsPlaying(string name) => this[name]?.Playing ?? false;
@@ -134,7 +130,6 @@ namespace UnityEngine
 		public bool isPlaying => playing;
 		public void Play() => playing = true;
 		public void Stop() => playing = false;
-		public void Clear() { }
 	}
 
 	/// <summary>Renderer: visibility flag and material.</summary>
@@ -144,7 +139,6 @@ namespace UnityEngine
 		internal override bool IsEnabled => enabledRaw;
 		public bool enabled { get => enabledRaw; set => enabledRaw = value; }
 		public Material material { get; set; }
-		public Material sharedMaterial { get => material; set => material = value; }
 	}
 
 	/// <summary>Mesh renderer.</summary>
@@ -171,7 +165,6 @@ namespace UnityEngine
 	public class MeshFilter : Component
 	{
 		public Mesh mesh { get; set; }
-		public Mesh sharedMesh { get => mesh; set => mesh = value; }
 	}
 
 	/// <summary>Mesh asset (plain holder).</summary>
@@ -181,8 +174,6 @@ namespace UnityEngine
 	public class Material : Object
 	{
 		public Color color { get; set; } = Color.white;
-		public Material() { }
-		public Material(Material source) { name = source.name; color = source.color; }
 	}
 
 	/// <summary>Audio clip asset (plain holder).</summary>

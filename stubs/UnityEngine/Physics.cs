@@ -49,18 +49,16 @@ namespace UnityEngine
 		}
 	}
 
-	/// <summary>Capsule collider, treated as its enclosing box (direction 0/1/2 = x/y/z).</summary>
+	/// <summary>Capsule collider (upright), treated as its enclosing box.</summary>
 	public class CapsuleCollider : Collider
 	{
 		public Vector3 center { get; set; }
 		public float radius { get; set; } = 0.5f;
 		public float height { get; set; } = 2f;
-		public int direction { get; set; } = 1;
 		internal override Bounds WorldBounds()
 		{
-			float d = 2f * radius, h = Math.Max(height, d);
-			Vector3 size = direction == 0 ? new Vector3(h, d, d) : direction == 2 ? new Vector3(d, d, h) : new Vector3(d, h, d);
-			return Box(center, size);
+			float d = 2f * radius;
+			return Box(center, new Vector3(d, Math.Max(height, d), d));
 		}
 	}
 
@@ -68,11 +66,7 @@ namespace UnityEngine
 	public class MeshCollider : Collider
 	{
 		public Mesh sharedMesh { get; set; }
-		public bool convex { get; set; }
 	}
-
-	/// <summary>How a force is applied (stored only).</summary>
-	public enum ForceMode { Force = 0, Impulse = 1, VelocityChange = 2, Acceleration = 5 }
 
 	/// <summary>Rigidbody settings holder: no dynamics are simulated.</summary>
 	public class Rigidbody : Component
@@ -81,9 +75,7 @@ namespace UnityEngine
 		public bool useGravity { get; set; } = true;
 		public bool isKinematic { get; set; }
 		public Vector3 velocity { get; set; }
-		public Vector3 angularVelocity { get; set; }
 		public void AddForce(Vector3 force) { }
-		public void AddForce(Vector3 force, ForceMode mode) { }
 		public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius) { }
 		public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius, float upwardsModifier) { }
 	}
@@ -92,11 +84,9 @@ namespace UnityEngine
 	public struct RaycastHit
 	{
 		public Vector3 point { get; set; }
-		public Vector3 normal { get; set; }
 		public float distance { get; set; }
 		public Collider collider { get; internal set; }
 		public Transform transform => collider != null ? collider.transform : null;
-		public Rigidbody rigidbody => collider != null ? collider.attachedRigidbody : null;
 	}
 
 	/// <summary>Raycasts and overlap tests against collider bounds; trigger messages each frame.</summary>
@@ -104,7 +94,6 @@ namespace UnityEngine
 	{
 		public const int DefaultRaycastLayers = ~4;
 		public const int AllLayers = ~0;
-		public const int IgnoreRaycastLayer = 4;
 		static Dictionary<long, (Collider a, Collider b)> contacts = new Dictionary<long, (Collider, Collider)>();
 
 		static List<Collider> Colliders()
@@ -150,15 +139,13 @@ namespace UnityEngine
 			bool found = false;
 			foreach (Collider c in Colliders())
 			{
-				if ((layerMask & (1 << c.go.layer)) == 0 || !Slab(c.WorldBounds(), ray, out float t, out Vector3 n) || t > distance) continue;
+				if ((layerMask & (1 << c.go.layer)) == 0 || !Slab(c.WorldBounds(), ray, out float t) || t > distance) continue;
 				distance = t;
 				found = true;
-				hitInfo = new RaycastHit { point = ray.GetPoint(t), normal = n, distance = t, collider = c };
+				hitInfo = new RaycastHit { point = ray.GetPoint(t), distance = t, collider = c };
 			}
 			return found;
 		}
-		public static bool Raycast(Ray ray, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) =>
-			Raycast(ray, out _, distance, layerMask);
 		public static bool Raycast(Vector3 origin, Vector3 direction, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) =>
 			Raycast(new Ray(origin, direction), out _, distance, layerMask);
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) =>
@@ -175,25 +162,22 @@ namespace UnityEngine
 			}).ToArray();
 
 		/// <summary>Ray/box entry distance (rays starting inside a box don't hit it, as in Unity).</summary>
-		static bool Slab(Bounds b, Ray r, out float t, out Vector3 normal)
+		static bool Slab(Bounds b, Ray r, out float t)
 		{
 			float near = float.NegativeInfinity, far = float.PositiveInfinity;
-			int axis = 0;
 			Vector3 min = b.min, max = b.max;
 			for (int i = 0; i < 3; i++)
 			{
 				float o = i == 0 ? r.origin.x : i == 1 ? r.origin.y : r.origin.z;
 				float d = i == 0 ? r.direction.x : i == 1 ? r.direction.y : r.direction.z;
 				float lo = i == 0 ? min.x : i == 1 ? min.y : min.z, hi = i == 0 ? max.x : i == 1 ? max.y : max.z;
-				if (Math.Abs(d) < 1e-9f) { if (o < lo || o > hi) { t = 0; normal = default; return false; } continue; }
+				if (Math.Abs(d) < 1e-9f) { if (o < lo || o > hi) { t = 0; return false; } continue; }
 				float t1 = (lo - o) / d, t2 = (hi - o) / d;
 				if (t1 > t2) (t1, t2) = (t2, t1);
-				if (t1 > near) { near = t1; axis = i; }
+				near = Math.Max(near, t1);
 				far = Math.Min(far, t2);
 			}
 			t = near;
-			float sign = (axis == 0 ? r.direction.x : axis == 1 ? r.direction.y : r.direction.z) > 0 ? -1f : 1f;
-			normal = axis == 0 ? new Vector3(sign, 0, 0) : axis == 1 ? new Vector3(0, sign, 0) : new Vector3(0, 0, sign);
 			return near >= 0f && near <= far;
 		}
 	}

@@ -33,7 +33,6 @@ namespace UnityEngine
 	{
 		public static string loadedLevelName { get; internal set; } = "";
 		public static bool isEditor => false;
-		public static bool isPlaying => true;
 		public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
 		/// <summary>Loads the level at the end of the current frame.</summary>
 		public static void LoadLevel(string name) => Engine.pendingLevel = name;
@@ -52,7 +51,6 @@ namespace UnityEngine
 	public static class Resources
 	{
 		public static Object Load(string path) => Engine.resources.TryGetValue(path, out Object o) ? o : null;
-		public static Object Load(string path, Type systemTypeInstance) { Object o = Load(path); return systemTypeInstance.IsInstanceOfType(o) ? o : null; }
 	}
 
 	/// <summary>Console logging.</summary>
@@ -60,23 +58,15 @@ namespace UnityEngine
 	{
 		static string Text(object m) => m == null ? "Null" : m.ToString();
 		public static void Log(object message) => Console.WriteLine(Text(message));
-		public static void Log(object message, Object context) => Log(message);
 		public static void LogWarning(object message) => Console.WriteLine("Warning: " + Text(message));
-		public static void LogWarning(object message, Object context) => LogWarning(message);
 		public static void LogError(object message) => Console.WriteLine("Error: " + Text(message));
-		public static void LogError(object message, Object context) => LogError(message);
-		public static void LogException(Exception exception) => LogError(exception);
 		public static void DrawLine(Vector3 start, Vector3 end) { }
 		public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
-		public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }
-		public static void DrawRay(Vector3 start, Vector3 dir) { }
-		public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
 	}
 
 	/// <summary>Editor gizmos: nothing is drawn here.</summary>
 	public static class Gizmos
 	{
-		public static Color color { get; set; } = Color.white;
 		public static void DrawIcon(Vector3 center, string name) { }
 		public static void DrawIcon(Vector3 center, string name, bool allowScaling) { }
 		public static void DrawWireSphere(Vector3 center, float radius) { }
@@ -92,7 +82,6 @@ namespace UnityEngine
 
 		public static string[] GetJoystickNames() => new string[0];
 		public static float GetAxis(string axisName) => axes.TryGetValue(axisName, out float v) ? v : 0f;
-		public static float GetAxisRaw(string axisName) => GetAxis(axisName);
 		public static bool GetKey(KeyCode key) => keys.ContainsKey(key);
 		public static bool GetKeyDown(KeyCode key) => keys.TryGetValue(key, out int f) && f == Time.frameCount;
 		public static bool GetButton(string buttonName) => buttons.ContainsKey(buttonName);

@@ -1,0 +1,117 @@
+using UnityEngine;
+using Xunit;
+
+public class MainScreenTests
+{
+	static MainScreenController Menu => Kit.Find<MainScreenController>();
+
+	[Fact]
+	public void FirstRun_ContinueIsDisabled_NewGameStartsACareerAndTheFirstMission()
+	{
+		Kit.Fresh();
+		Assert.False(Menu.resumeButton.GetComponent<UIButton>().isEnabled);
+		Assert.False(Kit.Click(Menu.resumeButton));
+
+		Kit.Click(Menu.newButton);
+		Assert.Null(Kit.Find<AlertBoxController>());
+		Engine.Step();
+		Assert.Equal(CampaignAndMissionRepository.CP01_M01, Application.loadedLevelName);
+		Assert.Equal("Rookie", CareerRepository.Instance.GetCareer().Callsign);
+	}
+
+	[Fact]
+	public void SavedCareer_ContinueGoesToTheControlRoom()
+	{
+		Kit.Fresh();
+		GameController.NewGame();
+		Kit.Restart();
+		Assert.True(Kit.Click(Menu.resumeButton));
+		Engine.Step();
+		Assert.Equal(Levels.GameScreen, Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void SavedCareer_NewGameAsksFirst_CancelKeepsTheCareer_YesErasesIt()
+	{
+		Kit.Fresh();
+		GameController.NewGame();
+		Kit.Played(CampaignAndMissionRepository.CP01_M01, true, 3, 3);
+		GameController.SaveGameData();
+		Kit.Restart();
+
+		Kit.Click(Menu.newButton);
+		AlertBoxController alert = Kit.Find<AlertBoxController>();
+		Assert.StartsWith("You already have a Career.", alert.textLabel.text);
+		Kit.Click(Ui.Find(alert.gameObject, "Cancel Button"));
+		Engine.Step();
+		Assert.Null(Kit.Find<AlertBoxController>());
+		Assert.Equal(Levels.MainScreen, Application.loadedLevelName);
+		Assert.True(CampaignAndMissionRepository.Instance.HasStatistic(CampaignAndMissionRepository.CP01_M01));
+
+		Kit.Click(Menu.newButton);
+		Kit.Click(Ui.Find(Kit.Find<AlertBoxController>().gameObject, "Yes Button"));
+		Engine.Step();
+		Assert.Equal(CampaignAndMissionRepository.CP01_M01, Application.loadedLevelName);
+		Kit.Restart();
+		Assert.False(CampaignAndMissionRepository.Instance.HasStatistic(CampaignAndMissionRepository.CP01_M01));
+		Assert.Equal("Rookie", CareerRepository.Instance.GetCareer().Callsign);
+	}
+
+	[Fact]
+	public void Quit_SavesTheGameAndQuits()
+	{
+		Kit.Fresh();
+		GameController.NewGame();
+		CareerRepository.Instance.GetCareer().Callsign = "Ace";
+		Assert.True(Menu.quitButton.gameObject.activeSelf);
+		Kit.Click(Menu.quitButton);
+		Assert.True(Engine.QuitRequested);
+		Kit.Restart();
+		Assert.Equal("Ace", CareerRepository.Instance.GetCareer().Callsign);
+	}
+
+	[Fact]
+	public void FullVersionButton_OnlyInTheFreeBuild_OpensTheFullGamesAddress()
+	{
+		Kit.Fresh();
+		Assert.False(Menu.fullVersionButton.gameObject.activeSelf);
+		Kit.Restart(isFree: true);
+		Assert.True(Menu.fullVersionButton.gameObject.activeSelf);
+		string log = Kit.Log(() => Kit.Click(Menu.fullVersionButton));
+		Assert.Contains("OpenURL: " + GameController.Instance.fullGameURL, log);
+	}
+
+	[Fact]
+	public void FacebookButtons_ReachFacebook_WhichStaysNotLoggedIn_SoNoScoreIsPublished()
+	{
+		Kit.Fresh();
+		FacebookLoginButton login = null;
+		FacebookPublishScore publish = null;
+		Engine.Build(() => {
+			login = Kit.Add<FacebookLoginButton>("Facebook Login", Menu.gameObject);
+			publish = Kit.Add<FacebookPublishScore>("Facebook Publish", Menu.gameObject);
+		});
+		Kit.Played(CampaignAndMissionRepository.CP01_M01, true, 1, 1);
+		int published = FB.publishedScores.Count;
+
+		Assert.Contains("Facebook login: not logged in", Kit.Log(() => Kit.Click(login)));
+		Kit.Click(publish);
+		Assert.Equal(published, FB.publishedScores.Count);
+	}
+
+	[Fact]
+	public void GooglePlaySignInFailure_IsLogged_SynchronizesNothing_AndIsNoLongerHeardOffScreen()
+	{
+		Kit.Fresh();
+		AchievementManager.Instance.GetAchievement("Perfect Shootout").CurrentStepCount = 1;
+		GameController.SaveGameData();
+		int reported = PlayGameServices.unlockedAchievements.Count;
+
+		string log = Kit.Log(() => Kit.Restart());
+		Assert.Contains("Error: authenticationFailedEvent: Google Play Game Services not available", log);
+		Assert.Equal(reported, PlayGameServices.unlockedAchievements.Count);
+
+		Engine.LoadLevel(Levels.GameScreen);
+		Assert.DoesNotContain("authenticationFailedEvent", Kit.Log(PlayGameServices.authenticate));
+	}
+}
