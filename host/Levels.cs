@@ -15,7 +15,7 @@ public static class Levels {
 	/// <summary>World z of the trigger nodes (the proximity trigger rides far ahead of the game box).</summary>
 	public const float CommAt = 80f, SpawnAt = 110f, SpeedAt = 190f, EndAt = 300f;
 
-	static GameObject alertBox, drone, projectile, laserBolt, missile, novaBlast, enemyShip, explosion, energyCell,
+	static GameObject alertBox, drone, forceShield, projectile, laserBolt, missile, novaBlast, enemyShip, explosion, energyCell,
 		specialButton, configItem, summaryHeader, killList, achievementItem, medalItem;
 
 	/// <summary>Prefabs and level builders; call after Engine.Reset() (tests) or once at the start.</summary>
@@ -115,8 +115,14 @@ public static class Levels {
 		comm.displayTimePerMessage = 3f;
 		comm.commMessages.Add(new CommMessage { Message = "Owl: Enemy fighters ahead, rookie. Shoot them all." });
 		comm.commMessages.Add(new CommMessage { Message = "Owl: Pick up the energy cells they drop." });
-		Node<SpawnNodeController>("Spawn Node", SpawnAt).spawnAction = new SpawnAction {
-			spawnPrefab = enemyShip, spawnNumber = 3, spawnRate = 0.5f, initialRotation = 180f, movementSolution = MovementSolution.GoKit };
+		SpawnNodeController spawn = Node<SpawnNodeController>("Spawn Node", SpawnAt);
+		spawn.spawnAction = new SpawnAction {
+			spawnPrefab = enemyShip, spawnNumber = 3, spawnRate = 0.5f, initialRotation = 180f, movementSolution = MovementSolution.iTween };
+		// The wave flies straight at the drone along a path given relative to the node.
+		iTweenPath path = spawn.gameObject.AddComponent<iTweenPath>();
+		path.pathName = "Wave 1";
+		path.nodes.Add(Vector3.zero);
+		path.nodes.Add(new Vector3(0f, 0f, -120f));
 		Node<SpeedNodeController>("Speed Node", SpeedAt).missionSpeedAction = new MissionSpeedAction { speedToApply = GameBoxMovement.GameSpeed.Double };
 		Node<EndNodeController>("End Node", EndAt).missionEndAction = new MissionEndAction();
 	}
@@ -265,7 +271,13 @@ public static class Levels {
 			ship.destructionFX = explosion;
 			ship.autoDestructTimer = 15f;
 			go.AddComponent<DropSystem>().dropChances.Add(new DropChance { chance = 99f, collectiblePrefab = energyCell });
-			go.AddComponent<EnemyShipMovement>();
+			go.AddComponent<EnemyShipMovement>().movementSpeed = 6f;
+			return go;
+		});
+		forceShield = Engine.Prefab(() => {
+			GameObject go = Obj("Force Shield");
+			go.AddComponent<SphereCollider>().isTrigger = true;
+			go.AddComponent<ForceShield>().mobName = "Force Shield";
 			return go;
 		});
 		drone = Engine.Prefab(BuildDrone);
@@ -319,7 +331,7 @@ public static class Levels {
 
 	/// <summary>
 	/// "Fighter Drone" (DroneConfigController keys its extra rows on the prefab's name): hull, weapon system with two
-	/// projectile cannons, the drone laser cannon, the drone missile launcher and the nova cannon (the last two special weapons), cargo bay and input controls.
+	/// projectile cannons, the drone laser cannon, the drone missile launcher and the nova cannon (the last two special weapons), cargo bay, equipment (the loadout's shield) and input controls.
 	/// </summary>
 	static GameObject BuildDrone() {
 		GameObject go = Obj("Fighter Drone", null, "Player");
@@ -330,6 +342,7 @@ public static class Levels {
 		go.AddComponent<FighterWeaponSystem>();
 		go.AddComponent<CargoBaySystem>();
 		go.AddComponent<DroneControls>();
+		go.AddComponent<EquipmentSystem>().shieldPrefab = forceShield;
 		Gun<ProjectileCannon>(go, "Projectile Cannon L", -1f, "FTR_PROJECTILE_CANNON", projectile, 0.3f).upgradeAmmoMaterials = new Material[0];
 		Gun<ProjectileCannon>(go, "Projectile Cannon R", 1f, "FTR_PROJECTILE_CANNON", projectile, 0.3f).upgradeAmmoMaterials = new Material[0];
 		Gun<DroneLaserCannon>(go, "Laser Cannon", 0f, "FTR_LASER_CANNON", laserBolt, 0.5f).upgradeAmmoMaterials = new Material[0];
@@ -451,6 +464,8 @@ public static class Levels {
 		if (parent != null) {
 			go.transform.parent = parent.transform;
 			go.transform.localPosition = Vector3.zero;
+			go.transform.localRotation = Quaternion.identity;
+			go.transform.localScale = Vector3.one;
 		}
 		if (tag != null) {
 			go.tag = tag;

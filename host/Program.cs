@@ -110,8 +110,6 @@ public static class Program {
 		Frames(0.5f);
 		SummaryController summary = SummaryController.Instance;
 		Ui.Print("Mission summary", summary.summaryUI, true);
-		foreach (TweenScale ts in summary.summaryUI.GetComponentsInChildren<TweenScale>(true)) Ui.Say("DBG " + ts.name + " " + ts.transform.localScale + " en=" + ts.enabled + " act=" + ts.gameObject.activeInHierarchy);
-		Ui.Say("DBG nav " + summary.outButton.missionSuccessful);
 		string mission = level;
 		for (int i = 0; i < 4 && level == mission; i++) {
 			if (!Ui.Click(summary.outButton.gameObject)) {

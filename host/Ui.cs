@@ -28,7 +28,7 @@ public static class Ui {
 			Say("  click [" + name + "]: disabled, nothing happens");
 			return false;
 		}
-		Say("  click [" + name + "]");
+		Say("  click [" + name + "]" + (receiver != null ? " -> " + receiver.name + "." + function : ""));
 		(receiver ?? button).SendMessage(function, SendMessageOptions.DontRequireReceiver);
 		return true;
 	}
@@ -97,9 +97,17 @@ public static class Ui {
 			string old;
 			if (label.gameObject.activeInHierarchy && label.text != "" && (!shown.TryGetValue(label, out old) || old != label.text)) {
 				shown[label] = label.text;
-				Say(prefix + label.transform.parent.name + " / " + label.name + ": " + Clean(label.text));
+				Say(prefix + Path(label.transform, root.transform) + ": " + Clean(label.text));
 			}
 		}
+	}
+
+	static string Path(Transform t, Transform root) {
+		string path = t.name.Replace("(Clone)", "");
+		for (t = t.parent; t != null && t != root; t = t.parent) {
+			path = t.name.Replace("(Clone)", "") + "/" + path;
+		}
+		return path;
 	}
 
 	/// <summary>The label text of a widget (its own or its first child's), without NGUI colour tags.</summary>

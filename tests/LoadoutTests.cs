@@ -116,4 +116,42 @@ public class LoadoutTests
 		Assert.Equal(2, Fighter(DroneConfigController.PROJECTILE_CANNON).currentUpgradeLevel);
 		Assert.Equal(1, Inventory.GetEquipment(DroneSpawnController.DroneClass.Gunship, DroneConfigController.PROJECTILE_CANNON).currentUpgradeLevel);
 	}
+
+	static T Pickup<T>(GameObject drone, string tag) where T : Collectible
+	{
+		T pickup = null;
+		Engine.Build(() => {
+			pickup = Kit.Add<T>(typeof(T).Name);
+			pickup.tag = tag;
+			pickup.transform.position = drone.transform.position;
+			pickup.gameObject.AddComponent<BoxCollider>().isTrigger = true;
+		});
+		return pickup;
+	}
+
+	[Fact]
+	public void Pickups_AWeaponUpgradeRaisesTheFlownDronesWeapon_AndRepairBotsMendItsHull()
+	{
+		Kit.Fresh(Mission);
+		Kit.Click(Config, "Accept Button", "OnClickAccept");
+		Assert.True(Engine.RunUntil(() => LevelController.Instance.GetDrone() != null, 2f));
+		GameObject drone = LevelController.Instance.GetDrone();
+		Engine.Build(() => drone.AddComponent<EquipmentSystem>());
+		Engine.Run(2.1f);
+		LaserCannon laser = drone.GetComponentInChildren<LaserCannon>();
+		int level = laser.GetCurrentUpgradeLevel();
+
+		WeaponUpgrade upgrade = Pickup<WeaponUpgrade>(drone, "WeaponUpgrade");
+		upgrade.type = WeaponUpgrade.UpgradeType.LaserCannon;
+		Engine.Run(0.1f);
+		Assert.Equal(level + 1, laser.GetCurrentUpgradeLevel());
+		Assert.True(upgrade == null);
+
+		Drone hull = drone.GetComponent<Drone>();
+		hull.currentHitPoint = 50;
+		Pickup<RepairBots>(drone, "Equipment").repairPoints = 10;
+		Engine.Run(0.1f);
+		Assert.Equal(60, hull.currentHitPoint);
+		Assert.Equal("60 %", HUDController.Instance.droneLifePercent.text);
+	}
 }

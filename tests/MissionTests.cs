@@ -149,7 +149,7 @@ public class MissionTests
 		Assert.Equal(MissionStatistic.Status.Complete, stat.status);
 		Assert.Equal(3, stat.GetMobStat("Alien Fighter").spawnCount);
 		Assert.Equal(3, stat.GetMobStat("Alien Fighter").killCount);
-		//SCORE Assert.Equal("300", hud.missionScore.text);
+		Assert.Equal("450", hud.missionScore.text);
 		Assert.Equal(0f, Time.timeScale);
 		Assert.Equal("SUCCESS", SummaryController.Instance.title.text);
 		Assert.Equal("[009900]450[-]", SummaryController.Instance.score.text);
