@@ -56,6 +56,8 @@ public class GameObjectPool {
 		// instantiated.
 		if (this.pool.Count == 0) { // no more objects available in the pool
 			pooledObject = GetNewInstance();
+			// A retry that ends here also ends its count of skipped entries.
+			this.tryTentatives = 0;
 		} else { // there are object counnt available in the pool
 			pooledObject = this.pool.Dequeue();
 			// Destroyed entries (null) and entries still active in the scene are dropped from the
@@ -66,8 +68,8 @@ public class GameObjectPool {
 					return Pop();
 				}
 			} 
-			// The retry counter is cleared only after a retry within the cap, so later Pops start
-			// counting from zero.
+			// The retry counter is cleared after a retry within the cap (or in the empty-queue
+			// branch above), so later Pops start counting from zero.
 			if(this.tryTentatives > 0 && this.tryTentatives <= this.maxTryTentatives) {
 				this.tryTentatives = 0;
 			}

@@ -136,7 +136,6 @@ public class LoadoutTests
 		Kit.Click(Config, "Accept Button", "OnClickAccept");
 		Assert.True(Engine.RunUntil(() => LevelController.Instance.GetDrone() != null, 2f));
 		GameObject drone = LevelController.Instance.GetDrone();
-		Engine.Build(() => drone.AddComponent<EquipmentSystem>());
 		Engine.Run(2.1f);
 		LaserCannon laser = drone.GetComponentInChildren<LaserCannon>();
 		int level = laser.GetCurrentUpgradeLevel();

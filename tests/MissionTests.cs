@@ -72,7 +72,7 @@ static class MissionLevel
 	}
 
 	/// <summary>An enemy structure prefab: tagged "Enemy", a trigger box, reports its spawn and kill.</summary>
-	public static GameObject EnemyPrefab(string name, int hitPoints, int score = 10)
+	public static GameObject EnemyPrefab(string name, int hitPoints, Action<GameObject> setup = null)
 	{
 		return Engine.Prefab(() => {
 			GameObject go = new GameObject(name);
@@ -81,7 +81,8 @@ static class MissionLevel
 			GenericEnemyStructure e = go.AddComponent<GenericEnemyStructure>();
 			e.mobName = name;
 			e.currentHitPoint = hitPoints;
-			e.scoreValue = score;
+			e.scoreValue = 10;
+			setup?.Invoke(go);
 			return go;
 		});
 	}

@@ -37,7 +37,7 @@ public class WeaponTests
 	}
 
 	/// <summary>A weapon mounted on the flying drone, with its special button's sprites in the HUD's configs.</summary>
-	static T Mount<T>(string code, Action<T> setup) where T : Weapon
+	internal static T Mount<T>(string code, Action<T> setup) where T : Weapon
 	{
 		ButtonConfig(code);
 		T weapon = null;
@@ -122,6 +122,7 @@ public class WeaponTests
 		}
 		Assert.Equal(0, Shots(0));
 		Assert.InRange(Shots(1), 9, 11);
+		Assert.InRange(Shots(2), 12, 14);
 		Assert.InRange(Shots(3), 24, 28);
 	}
 
@@ -292,7 +293,7 @@ public class WeaponTests
 		Assert.Same(reticle.onTargetMaterial, reticle.GetComponent<Projector>().material);
 
 		HUDController.Instance.FireSpecialButton(2);
-		Assert.True(Engine.RunUntil(() => !bunker, 2f));
+		Assert.True(Engine.RunUntil(() => !bunker, 1f));
 		Assert.Equal(1, CareerRepository.Instance.GetCareer().TargetsBombed);
 		Assert.Equal(0, CareerRepository.Instance.GetCareer().TargetsGunned);
 
