@@ -449,17 +449,17 @@ public static class Levels {
 		return go.AddComponent<UIButton>();
 	}
 
-	static UILabel Label(GameObject parent, string name, string text = "") {
+	public static UILabel Label(GameObject parent, string name, string text = "") {
 		UILabel label = Obj(name, parent).AddComponent<UILabel>();
 		label.text = text;
 		return label;
 	}
 
-	static UISprite Sprite(GameObject parent, string name) {
+	public static UISprite Sprite(GameObject parent, string name) {
 		return Obj(name, parent).AddComponent<UISprite>();
 	}
 
-	static GameObject Obj(string name, GameObject parent = null, string tag = null) {
+	public static GameObject Obj(string name, GameObject parent = null, string tag = null) {
 		GameObject go = new GameObject(name);
 		if (parent != null) {
 			go.transform.parent = parent.transform;

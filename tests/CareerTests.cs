@@ -31,8 +31,8 @@ public class CareerTests
 		TopPilotDataController top = null;
 		Engine.Build(() => {
 			top = Kit.Add<TopPilotDataController>("Top Pilot");
-			top.callsign = Kit.Label(top.gameObject, "Callsign");
-			top.careerDate = Kit.Label(top.gameObject, "Date");
+			top.callsign = Levels.Label(top.gameObject, "Callsign");
+			top.careerDate = Levels.Label(top.gameObject, "Date");
 		});
 		Engine.Step();
 		Assert.Equal("Rookie", top.callsign.text);

@@ -90,21 +90,21 @@ public class CatalogueTests
 	static void MissionDataScreen() {
 		detailItem = Engine.Prefab(() => {
 			DetailItemController item = Kit.Add<DetailItemController>("Detail Item");
-			item.itemTitle = Kit.Label(item.gameObject, "Title");
-			item.itemText = Kit.Label(item.gameObject, "Text");
+			item.itemTitle = Levels.Label(item.gameObject, "Title");
+			item.itemText = Levels.Label(item.gameObject, "Text");
 			return item.gameObject;
 		});
 		Engine.RegisterLevel("Mission Data", () => {
 			Levels.PlaceMainGameController();
 			MissionDataController screen = Kit.Add<MissionDataController>("Mission Data");
 			GameObject root = screen.gameObject;
-			screen.missionNameLbl = Kit.Label(root, "Mission Name");
+			screen.missionNameLbl = Levels.Label(root, "Mission Name");
 			screen.playButton = Kit.Add<NavigationButton>("Play Button", root);
 			screen.backButton = Kit.Add<BackButton>("Back Button", root);
-			screen.wingMedal1 = Kit.Sprite(root, "Wing 1");
-			screen.wingMedal2 = Kit.Sprite(root, "Wing 2");
-			screen.wingMedal3 = Kit.Sprite(root, "Wing 3");
-			screen.table = Kit.Obj("Table", root);
+			screen.wingMedal1 = Levels.Sprite(root, "Wing 1");
+			screen.wingMedal2 = Levels.Sprite(root, "Wing 2");
+			screen.wingMedal3 = Levels.Sprite(root, "Wing 3");
+			screen.table = Levels.Obj("Table", root);
 			screen.table.AddComponent<UITable>();
 			screen.missionDetailItemPrefab = detailItem;
 		});

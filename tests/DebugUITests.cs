@@ -5,8 +5,8 @@ public class DebugUITests
 {
 	static GameObject DebugUIPrefab() => Engine.Prefab(() => {
 		DebugUIController ui = Kit.Add<DebugUIController>("Debug UI");
-		ui.elapsedTime = Kit.Label(ui.gameObject, "Elapsed Time");
-		ui.fps = Kit.Label(ui.gameObject, "FPS");
+		ui.elapsedTime = Levels.Label(ui.gameObject, "Elapsed Time");
+		ui.fps = Levels.Label(ui.gameObject, "FPS");
 		return ui.gameObject;
 	});
 

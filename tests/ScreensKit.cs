@@ -18,9 +18,7 @@ static class Kit
 	/// <summary>A later run: an empty world that keeps the PlayerPrefs file, then the level.</summary>
 	public static void Restart(string level = Levels.MainScreen, bool isFree = false, System.Action setup = null)
 	{
-		Engine.Reset();
-		Messenger.Cleanup();
-		TestWorld.Forget();
+		TestWorld.Restart();
 		Boot(level, isFree, setup);
 	}
 
@@ -66,16 +64,7 @@ static class Kit
 		return ms;
 	}
 
-	public static GameObject Obj(string name, GameObject parent = null)
-	{
-		GameObject go = new GameObject(name);
-		if (parent != null) go.transform.parent = parent.transform;
-		return go;
-	}
-
-	public static T Add<T>(string name, GameObject parent = null) where T : Component => Obj(name, parent).AddComponent<T>();
-	public static UILabel Label(GameObject parent, string name) => Add<UILabel>(name, parent);
-	public static UISprite Sprite(GameObject parent, string name) => Add<UISprite>(name, parent);
+	public static T Add<T>(string name, GameObject parent = null) where T : Component => Levels.Obj(name, parent).AddComponent<T>();
 
 	public static string Text(GameObject row, string child) => Ui.Find(row, child).GetComponent<UILabel>().text;
 }

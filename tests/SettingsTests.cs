@@ -8,16 +8,16 @@ public class SettingsTests
 	/// <summary>The host's mission level plus the settings panel's parts and the HUD's anchors.</summary>
 	static void MissionWithSettings() => Engine.RegisterLevel(Mission, () => {
 		Levels.BuildMission();
-		GameObject ui = Kit.Obj("Settings UI");
-		Kit.Add<HUDSettingsController>("Mission Title", ui).missionName = Kit.Label(ui, "Mission Name");
+		GameObject ui = Levels.Obj("Settings UI");
+		Kit.Add<HUDSettingsController>("Mission Title", ui).missionName = Levels.Label(ui, "Mission Name");
 		HUDControlsCheckGroup group = Kit.Add<HUDControlsCheckGroup>("Handedness", ui);
 		group.rightHandedCB = Check(group, "Right Handed", "OnActivateRight");
 		group.leftHandedCB = Check(group, "Left Handed", "OnActivateLeft");
 		HUDOrientationController hud = Kit.Add<HUDOrientationController>("HUD Layout", ui);
-		hud.leftAnchor = Kit.Obj("Left Anchor", ui);
-		hud.rightAnchor = Kit.Obj("Right Anchor", ui);
-		hud.specialButtonsGroup = Kit.Obj("Special Buttons", hud.leftAnchor);
-		hud.pauseButton = Kit.Obj("Pause Button", hud.rightAnchor);
+		hud.leftAnchor = Levels.Obj("Left Anchor", ui);
+		hud.rightAnchor = Levels.Obj("Right Anchor", ui);
+		hud.specialButtonsGroup = Levels.Obj("Special Buttons", hud.leftAnchor);
+		hud.pauseButton = Levels.Obj("Pause Button", hud.rightAnchor);
 	});
 
 	static UICheckbox Check(HUDControlsCheckGroup group, string name, string function)

@@ -15,6 +15,12 @@ static class TestWorld
 	{
 		PrefsPath = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N") + ".prefs");
 		Environment.SetEnvironmentVariable("UNITY_PLAYERPREFS_PATH", PrefsPath);
+		Restart();
+	}
+
+	/// <summary>A later run of the game: an empty world that keeps the PlayerPrefs file.</summary>
+	public static void Restart()
+	{
 		Engine.Reset();
 		Messenger.Cleanup();
 		Forget();
