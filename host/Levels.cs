@@ -231,8 +231,8 @@ public static class Levels {
 			GameObject go = Obj("Alert Box");
 			AlertBoxController alert = go.AddComponent<AlertBoxController>();
 			alert.textLabel = Label(go, "Text");
-			AlertButton(alert, "Yes Button", "Yes", true);
-			AlertButton(alert, "Cancel Button", "Cancel", false);
+			Button(go, "Yes Button", "Yes");
+			Button(go, "Cancel Button", "Cancel");
 			return go;
 		});
 		projectile = Engine.Prefab(() => Shot<Ammo>("Projectile", "DMG-PROJECTILE", 1));
@@ -379,12 +379,6 @@ public static class Levels {
 		ammo.damagerCode = code;
 		ammo.damage = damage;
 		return go;
-	}
-
-	static void AlertButton(AlertBoxController alert, string name, string text, bool yes) {
-		AlertBoxButton button = Button(alert.gameObject, name, text).gameObject.AddComponent<AlertBoxButton>();
-		button.alertBox = alert;
-		button.isYesButton = yes;
 	}
 
 	static GameObject LabelItem(string name) {

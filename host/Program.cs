@@ -54,7 +54,7 @@ public static class Program {
 				return "New Game did not ask for confirmation";
 			}
 			Ui.Print("Alert box", alert.gameObject);
-			Ui.Click(Ui.Find(alert.gameObject, "Yes Button"));
+			Ui.Click(Ui.Find(alert.gameObject, "Yes Button"), alert.gameObject, "OnYes");
 		}
 		return Until(() => level == CampaignAndMissionRepository.CP01_M01, 5f) ? null : "New Game did not start the first mission";
 	}

@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// A yes/cancel dialog: the answer is sent by name (yesFunction or cancelFunction) to eventReceiver,
-/// then the box destroys itself. Its buttons reach it through AlertBoxButton.
+/// then the box destroys itself. Its Yes and Cancel buttons call OnYes and OnCancel (their button messages).
 /// </summary>
 public class AlertBoxController : MonoBehaviour {
 

@@ -42,14 +42,14 @@ public class MainScreenTests
 		Kit.Click(Menu.newButton);
 		AlertBoxController alert = Kit.Find<AlertBoxController>();
 		Assert.StartsWith("You already have a Career.", alert.textLabel.text);
-		Kit.Click(Ui.Find(alert.gameObject, "Cancel Button"));
+		Kit.Click(alert, "Cancel Button", "OnCancel");
 		Engine.Step();
 		Assert.Null(Kit.Find<AlertBoxController>());
 		Assert.Equal(Levels.MainScreen, Application.loadedLevelName);
 		Assert.True(CampaignAndMissionRepository.Instance.HasStatistic(CampaignAndMissionRepository.CP01_M01));
 
 		Kit.Click(Menu.newButton);
-		Kit.Click(Ui.Find(Kit.Find<AlertBoxController>().gameObject, "Yes Button"));
+		Kit.Click(Kit.Find<AlertBoxController>(), "Yes Button", "OnYes");
 		Engine.Step();
 		Assert.Equal(CampaignAndMissionRepository.CP01_M01, Application.loadedLevelName);
 		Kit.Restart();
@@ -113,5 +113,19 @@ public class MainScreenTests
 
 		Engine.LoadLevel(Levels.GameScreen);
 		Assert.DoesNotContain("authenticationFailedEvent", Kit.Log(PlayGameServices.authenticate));
+	}
+
+	[Fact]
+	public void AchievementSync_ReportsOnlyTheUnlockedOnesToGooglePlay_ThenCallsBack()
+	{
+		Kit.Fresh();
+		Achievement won = AchievementManager.Instance.GetAchievement("Perfect Shootout");
+		won.CurrentStepCount = won.steps;
+		PlayGameServices.unlockedAchievements.Clear();
+		bool calledBack = false;
+
+		IntegrationManager.Instance.SynchronizeAchievements(() => calledBack = true);
+		Assert.Equal(new[] { won.googleGameServiceID }, PlayGameServices.unlockedAchievements);
+		Assert.True(calledBack);
 	}
 }
