@@ -44,14 +44,21 @@ public class EnemyTests
 		Engine.Step();
 	}
 
+	/// <summary>An armed enemy ship ahead of the drone and facing it.</summary>
+	static EnemyShip Raider(GameObject drone)
+	{
+		EnemyShip ship = Armed<EnemyShip>("Raider", drone.transform.position + new Vector3(15f, 0f, 20f), 10, AimedSingle);
+		ship.autoDestructTimer = 30f;
+		ship.transform.rotation = Quaternion.LookRotation(drone.transform.position - ship.transform.position);
+		return ship;
+	}
+
 	[Fact]
 	public void EnemyShip_AttacksTheDroneInSight_TheHudShowsTheHits_AndItsKillIsScored()
 	{
 		GameObject drone = MissionLevel.Start();
 		MissionLevel.Settle();
-		EnemyShip ship = Armed<EnemyShip>("Raider", drone.transform.position + new Vector3(15f, 0f, 20f), 10, AimedSingle);
-		ship.autoDestructTimer = 30f;
-		ship.transform.rotation = Quaternion.LookRotation(drone.transform.position - ship.transform.position);
+		EnemyShip ship = Raider(drone);
 		Engine.Run(0.1f);
 		Assert.Equal(EnemyShip.CombatMode.Attacking, ship.CombatState);
 		Assert.True(Engine.RunUntil(() => HUDController.Instance.droneLifePercent.text == "95 %", 1.5f));
@@ -106,9 +113,7 @@ public class EnemyTests
 	{
 		GameObject drone = MissionLevel.Start();
 		MissionLevel.Settle();
-		EnemyShip ship = Armed<EnemyShip>("Raider", drone.transform.position + new Vector3(15f, 0f, 20f), 10, AimedSingle);
-		ship.autoDestructTimer = 30f;
-		ship.transform.rotation = Quaternion.LookRotation(drone.transform.position - ship.transform.position);
+		EnemyShip ship = Raider(drone);
 		Engine.Build(() => ship.gameObject.AddComponent<AdvancedWeaponSystem>());
 		AdvancedCannon cannon = ship.GetComponentInChildren<AdvancedCannon>();
 		EnergyCancelingCannon ecc = WeaponTests.Mount<EnergyCancelingCannon>("GUN_ECC", e => {
