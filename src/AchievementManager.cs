@@ -87,7 +87,8 @@ public class AchievementManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Loads the saved state of every achievement that has one; the others keep their initial state.
+	/// Loads the saved state of every achievement that has one; the others keep their initial
+	/// state.
 	/// </summary>
 	public void Retrieve() {
 		foreach (Achievement achievement in achievements.Values) {

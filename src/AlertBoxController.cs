@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// A yes/cancel dialog: the answer is sent by name (yesFunction or cancelFunction) to eventReceiver,
-/// then the box destroys itself. Its Yes and Cancel buttons call OnYes and OnCancel (their button messages).
+/// A yes/cancel dialog: the answer is sent by name (yesFunction or cancelFunction) to
+/// eventReceiver. Its Yes and Cancel buttons call OnYes and OnCancel (their button messages).
 /// </summary>
 public class AlertBoxController : MonoBehaviour {
 
@@ -21,6 +21,5 @@ public class AlertBoxController : MonoBehaviour {
 
 	private void Answer(string functionName) {
 		eventReceiver.SendMessage(functionName);
-		Destroy(gameObject);
 	}
 }

@@ -1,8 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// A projectile flying straight along its forward axis. After a hit, on leaving the play area (once it has been
-/// inside it) or after maxLifeTime it goes back to the pool of its damagerCode, or is destroyed when not pooled.
+/// A projectile flying straight along its forward axis. After a hit, on leaving the play area (once
+/// it has been inside it) or after maxLifeTime it goes back to the pool of its damagerCode, or is
+/// destroyed when not pooled.
 /// </summary>
 public class Ammo : Damager
 {

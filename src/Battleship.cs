@@ -1,9 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// A boss ship built of EnemyShipParts: each destroyed part hurts the hull by its explosion damage. When the fight
-/// mode changes, the ship takes it as its movementMode and EvaluateMovementMode moves it (by default to that mode's
-/// BattleshipMovement waypoint).
+/// A boss ship built of EnemyShipParts: each destroyed part hurts the hull by its explosion damage.
+/// When the fight mode changes, the ship takes it as its movementMode and EvaluateMovementMode
+/// moves it (by default to that mode's BattleshipMovement waypoint).
 /// </summary>
 public class Battleship : Boss
 {

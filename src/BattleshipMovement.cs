@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Moves a battleship with GoKit to the waypoint of a movement mode (waypoints are local positions, indexed by the
-/// mode's number); a mode without a waypoint leaves the ship where it is.
+/// Moves a battleship with GoKit to the waypoint of a movement mode (waypoints are local positions,
+/// indexed by the mode's number); a mode without a waypoint leaves the ship where it is.
 /// </summary>
 public class BattleshipMovement : MonoBehaviour
 {

@@ -1,8 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// A beam shot: Seek sends it at the target (at the target's last position once the target is gone). What it
-/// touches on the way takes its hit through the trigger; if nothing did, it bursts at the target point.
+/// A beam shot: Seek sends it at the target (at the target's last position once the target is
+/// gone). What it touches on the way takes its hit through the trigger; if nothing did, it bursts
+/// at the target point.
 /// </summary>
 public class Beam : Damager
 {

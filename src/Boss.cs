@@ -1,9 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// A boss: idle until EngageCombat, then it counts the fight time and shows a life bar on the HUD. It goes
-/// AbouToDie below aboutToDiePercent of its hit points, and Overloaded once the fight has lasted secondsToOverload.
-/// Its BossAdvancedWeaponSystem arms its weapons by the fight mode.
+/// A boss: idle until EngageCombat, then it counts the fight time and shows a life bar on the HUD.
+/// It goes AbouToDie below aboutToDiePercent of its hit points, and Overloaded once the fight has
+/// lasted secondsToOverload. Its BossAdvancedWeaponSystem arms its weapons by the fight mode.
 /// </summary>
 public class Boss : EnemyDestructible
 {

@@ -5,7 +5,8 @@
 public class CameraConfig {
 	public float aspect;
 	/// <summary>
-	/// How far the play area's sides reach beyond the screen edges (BoundariesController.sideOffset).
+	/// How far the play area's sides reach beyond the screen edges
+	/// (BoundariesController.sideOffset).
 	/// </summary>
 	public float maxMovement;
 

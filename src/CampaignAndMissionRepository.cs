@@ -455,9 +455,9 @@ public class CampaignAndMissionRepository
 	
 	/// <summary>
 	/// Changes memory only; PersistMissionsStatistics writes to disk. A new entry is stored
-	/// whatever its status. An existing entry is replaced only by a Complete run scoring at least
-	/// as much. A tie also replaces it, which refreshes the date and mob table, while an Incomplete
-	/// run never does.
+	/// whatever its status. An existing entry is replaced only by a Complete run: always when the
+	/// kept run is not complete, else when it scores at least as much. A tie also replaces it, which
+	/// refreshes the date and mob table, while an Incomplete run never does.
 	/// </summary>
 	public void UpdateMissionStatistic(MissionStatistic missionStat)
 	{
@@ -466,7 +466,8 @@ public class CampaignAndMissionRepository
 			// Overriding mission stat, makes sure that we override only if the new score is better than before. 
 			MissionStatistic existentMissionStat = missionStatisticsRepository[missionStat.Name];
 			if(missionStat.status == MissionStatistic.Status.Complete && 
-			   missionStat.GetScore() >= existentMissionStat.GetScore())
+			   (existentMissionStat.status != MissionStatistic.Status.Complete ||
+			    missionStat.GetScore() >= existentMissionStat.GetScore()))
 			{	
 				missionStatisticsRepository[missionStat.Name] = missionStat;
 			}

@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// The craft launched from the Oblivion launch gate, which hands it its destruction effect and the event node fired
-/// when it is destroyed.
+/// The craft launched from the Oblivion launch gate, which hands it its destruction effect and the
+/// event node fired when it is destroyed.
 /// </summary>
 public class Cyclop : Boss
 {

@@ -2,8 +2,9 @@ using System.Collections;
 using UnityEngine;
 
 /// <summary>
-/// Anything with hit points that can be destroyed: the player's drone, enemies, NPC ships. Subclasses choose in
-/// OnTriggerEnter which tags hit them and pass the collider to OnAmmoHit, OnDamagerHit or OnDestructibleCollision.
+/// Anything with hit points that can be destroyed: the player's drone, enemies, NPC ships.
+/// Subclasses choose in OnTriggerEnter which tags hit them and pass the collider to OnAmmoHit,
+/// OnDamagerHit or OnDestructibleCollision.
 /// </summary>
 public class Destructible : MonoBehaviour
 {

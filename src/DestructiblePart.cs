@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// A destructible piece of a bigger one (mainDestructible), e.g. the Oblivion core and its shields. It is removed
-/// when destroyed, through its destructionController when it has one.
+/// A destructible piece of a bigger one (mainDestructible), e.g. the Oblivion core and its shields.
+/// It is removed when destroyed, through its destructionController when it has one.
 /// </summary>
 public class DestructiblePart : EnemyDestructible
 {

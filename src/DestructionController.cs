@@ -1,8 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// Breaks a destroyed structure apart: on the destructible's object, it untags the wreck (so nothing aims at it),
-/// turns off its collider, lets every RagdollPart below it fall and removes the object after destructionDelay.
+/// Breaks a destroyed structure apart: on the destructible's object, it untags the wreck (so
+/// nothing aims at it), turns off its collider, lets every RagdollPart below it fall and removes
+/// the object after destructionDelay.
 /// </summary>
 public class DestructionController : MonoBehaviour
 {

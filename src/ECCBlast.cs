@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// The energy canceling cannon's shot: ammo tagged "PlayerECC" that passes through enemies (no damage) and jams
-/// the weapons of what it touches for effectTime seconds.
+/// The energy canceling cannon's shot: ammo tagged "PlayerECC" that passes through enemies (no
+/// damage) and jams the weapons of what it touches for effectTime seconds.
 /// </summary>
 public class ECCBlast : Ammo
 {

@@ -1,14 +1,16 @@
 using UnityEngine;
 
 /// <summary>
-/// An enemy: reports its spawn and its kill to the LevelController, takes hits from the player's ammo
-/// ("PlayerAmmo"), damagers ("PlayerDamager") and ship ("Player"), and drops through its DropSystem when destroyed.
-/// Subclasses remove the object themselves (at once, later, or through destructionController).
+/// An enemy: reports its spawn and its kill to the LevelController, takes hits from the player's
+/// ammo ("PlayerAmmo"), damagers ("PlayerDamager") and ship ("Player"), and drops through its
+/// DropSystem when destroyed. Subclasses remove the object themselves (at once, later, or through
+/// destructionController).
 /// </summary>
 public class EnemyDestructible : Destructible
 {
 	/// <summary>
-	/// A defense object broadcasts "Defense Objects Check": true when it starts, false when destroyed.
+	/// A defense object broadcasts "Defense Objects Check": true when it starts, false when
+	/// destroyed.
 	/// </summary>
 	public bool isDefenseObject;
 	public DestructionController destructionController;
@@ -62,13 +64,13 @@ public class EnemyDestructible : Destructible
 	}
 
 	/// <summary>
-	/// A kill by the player's bomb or its blast (damager code starting with Bomb.PlayerBombCode) counts as bombed,
-	/// any other as gunned.
+	/// A kill by the player's bomb or its blast (damager code starting with Bomb.PLAYER_BOMB_CODE)
+	/// counts as bombed, any other as gunned.
 	/// </summary>
 	protected virtual void RegisterKillStatistic(string damagerName)
 	{
 		LevelController.Instance.InformEnemyKill(mobName, scoreValue, mobType);
-		if (damagerName != null && damagerName.StartsWith(Bomb.PlayerBombCode))
+		if (damagerName != null && damagerName.StartsWith(Bomb.PLAYER_BOMB_CODE))
 		{
 			Messenger.Broadcast("Target Bombed");
 		}

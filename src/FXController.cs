@@ -1,8 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// On a hit effect: fxCode is the pool the effect comes from (Damager.GetHitFx). With a lifeTime above zero the
-/// effect goes back to that pool, or is destroyed when not pooled, after that many seconds.
+/// On a hit effect: fxCode is the pool the effect comes from (Damager.GetHitFx). With a lifeTime
+/// above zero the effect goes back to that pool, or is destroyed when not pooled, after that many
+/// seconds.
 /// </summary>
 public class FXController : MonoBehaviour
 {

@@ -15,7 +15,7 @@ public class ForceShield : Destructible
 
 	protected override void OnTriggerEnter(Collider col)
 	{
-		// Hits count only after Activate; before that the shield ignores enemy ammo.
+		// Hits count only from Activate until the shield dies; otherwise it ignores enemy ammo.
 		if (activated && col.CompareTag("EnemyAmmo"))
 		{
 			OnAmmoHit(col);
@@ -27,6 +27,7 @@ public class ForceShield : Destructible
 		// Each activation refills the shield to maxEnergy.
 		currentHitPoint = maxEnergy;
 		activated = true;
+		isAlive = true;
 		Messenger<int, int>.Broadcast("Drone Shield Activated", currentHitPoint, maxEnergy);
 	}
 
@@ -52,6 +53,7 @@ public class ForceShield : Destructible
 
 	protected override void Die(string damagerName)
 	{
+		activated = false;
 		Messenger.Broadcast("Drone Shield Destruction");
 		base.Die(damagerName);
 	}

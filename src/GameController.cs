@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// The game's master controller on the "_Main Game Controller" object, kept across levels. Loads the
-/// saved data when it wakes and holds the game-wide tables (ranks, difficulty settings).
+/// The game's master controller on the "_Main Game Controller" object, kept across levels. Loads
+/// the saved data when it wakes and holds the game-wide tables (ranks, difficulty settings).
 /// </summary>
 public class GameController : MonoBehaviour {
 
@@ -112,8 +112,8 @@ public class GameController : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Wipes the saved career (settings and achievements survive, see CareerRepository.NewCareer) and
-	/// starts a new one under the default callsign.
+	/// Wipes the saved career (settings and achievements survive, see CareerRepository.NewCareer)
+	/// and starts a new one under the default callsign.
 	/// </summary>
 	public static void NewGame() {
 		CareerRepository.Instance.NewCareer();

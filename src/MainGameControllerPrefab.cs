@@ -56,8 +56,8 @@ public static class MainGameControllerPrefab {
 	}
 
 	/// <summary>
-	/// The max level is costsToEnergize.Length; costsToUpgrade[level] is the cost from that level to
-	/// the next (index 0 unused, and the last one, at the max level, is never paid).
+	/// The max level is costsToEnergize.Length; costsToUpgrade[level] is the cost from that level
+	/// to the next (index 0 unused, and the last one, at the max level, is never paid).
 	/// </summary>
 	private static UpgradableEquipment Equipment(string code, string name, string spriteName, string description, int[] costsToUpgrade, int[] costsToEnergize) {
 		UpgradableEquipment equipment = new UpgradableEquipment();

@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Homing ammo: turns toward its target every frame (turnRate) and flies straight on once the target is gone.
+/// Homing ammo: turns toward its target every frame (turnRate) and flies straight on once the
+/// target is gone.
 /// </summary>
 public class Missile : Ammo
 {

@@ -145,7 +145,7 @@ public class MissionStatistic
 		}
 		
 		float missionScorePercentage = GetScoreCompletionPercentage();
-		if(missionScorePercentage > 0 && missionScorePercentage <= 50) {
+		if(missionScorePercentage <= 50) {
 			return 1;
 		} else if( missionScorePercentage <= 85) {
 			return 2;

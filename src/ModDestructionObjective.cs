@@ -47,10 +47,9 @@ public class ModDestructionObjective : BasicSurvivalObjective {
 		
 		foreach(KillObjective obj in killObjectives) {			
 			if(objectivesMap.ContainsKey(obj.mob.mobName)) {
-				// Throws if the mob has not yet been entered in MobTable, for example before any
-				// kill.
-				MobStat stat = missionStatistic.MobTable[obj.mob.mobName];
-				if(stat.killCount < obj.minimumKillCount) {
+				// A mob that never spawned has no entry in MobTable, so its objective is not met.
+				MobStat stat = missionStatistic.GetMobStat(obj.mob.mobName);
+				if(stat == null || stat.killCount < obj.minimumKillCount) {
 					return false;
 				}
 			} else {

@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Sits with the OblivionCoreMain; the shields whose mainDestructible is on this object report their destruction
-/// here, and when the last one falls the core is engaged.
+/// Sits with the OblivionCoreMain; the shields whose mainDestructible is on this object report
+/// their destruction here, and when the last one falls the core is engaged.
 /// </summary>
 public class OblivionCore : MonoBehaviour
 {

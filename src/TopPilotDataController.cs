@@ -9,7 +9,7 @@ public class TopPilotDataController : MonoBehaviour {
 		}
 		public void UpdateData() {
 				Career career = CareerRepository.Instance.GetCareer();
-				// Only the callsign is filled. careerDate is not set here.
 				callsign.text = career.Callsign;
+				careerDate.text = career.CreationDate.ToString("dd/MM/yyyy");
 		}
 }

@@ -272,7 +272,7 @@ public class WeaponTests
 		});
 		BombLauncherReticle reticle = null;
 		BombLauncher launcher = Mount<BombLauncher>("GUN_BOMB_LAUNCHER", b => {
-			GameObject bomb = Shot<Bomb>(Bomb.PlayerBombCode, 5);
+			GameObject bomb = Shot<Bomb>(Bomb.PLAYER_BOMB_CODE, 5);
 			bomb.AddComponent<Rigidbody>();
 			b.ammoPrefab = bomb;
 			b.barrel = Child(b.gameObject, "Barrel", Vector3.zero);

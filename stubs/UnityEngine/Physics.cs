@@ -68,14 +68,21 @@ namespace UnityEngine
 		public Mesh sharedMesh { get; set; }
 	}
 
-	/// <summary>Rigidbody settings holder: no dynamics are simulated.</summary>
+	/// <summary>Rigidbody: a body that is not kinematic falls when it uses gravity; a force changes its velocity. No collisions.</summary>
 	public class Rigidbody : Component
 	{
 		public float mass { get; set; } = 1f;
 		public bool useGravity { get; set; } = true;
 		public bool isKinematic { get; set; }
 		public Vector3 velocity { get; set; }
-		public void AddForce(Vector3 force) { }
+		/// <summary>A force over one physics step (a frame here).</summary>
+		public void AddForce(Vector3 force) { velocity += force / mass * Time.deltaTime; }
+		internal void Move(float dt)
+		{
+			if (isKinematic) return;
+			if (useGravity) velocity += new Vector3(0f, -9.81f, 0f) * dt;
+			transform.position += velocity * dt;
+		}
 		public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius) { }
 		public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius, float upwardsModifier) { }
 	}
@@ -105,9 +112,11 @@ namespace UnityEngine
 			return list;
 		}
 
-		/// <summary>Finds overlapping pairs with a trigger and sends OnTriggerEnter/Stay/Exit to both objects.</summary>
+		/// <summary>Moves the bodies, then finds overlapping pairs with a trigger and sends OnTriggerEnter/Stay/Exit to both objects.</summary>
 		internal static void Step()
 		{
+			foreach (GameObject go in Engine.scene)
+				if (go.activeInHierarchy && !go.dying && go.GetComponent<Rigidbody>() is Rigidbody body) body.Move(Time.deltaTime);
 			List<Collider> cols = Colliders();
 			var bounds = cols.ConvertAll(c => c.WorldBounds());
 			var now = new Dictionary<long, (Collider, Collider)>();
