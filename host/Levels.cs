@@ -157,11 +157,8 @@ public static class Levels {
 		GameObject p = panel.gameObject;
 		DroneConfigController config = p.AddComponent<DroneConfigController>();
 		config.droneConfigUI = p;
-		Label(p, "Title", "DRONE LOADOUT");
 		config.droneSprite = Sprite(p, "Drone Sprite");
-		Label(p, "Energy Caption", "Energy Cells:");
 		config.energyAvailableLabel = Label(p, "Energy Available");
-		Label(p, "Science Caption", "Science Cells:");
 		config.scienceAvailableLabel = Label(p, "Science Available");
 		config.configTable = Obj("Config Table", p).AddComponent<UITable>();
 		config.droneConfigItemPrefab = configItem;
@@ -219,7 +216,6 @@ public static class Levels {
 	public static void BuildGameScreen() {
 		PlaceMainGameController();
 		GameObject medals = Obj("Medal Case", Obj("UI Root"));
-		Label(medals, "Title", "MEDAL CASE");
 		MedalCaseDataController medalCase = medals.AddComponent<MedalCaseDataController>();
 		medalCase.table = Obj("Medal Table", medals);
 		medalCase.table.AddComponent<UITable>();

@@ -10,9 +10,6 @@ public class CameraConfig {
 	/// </summary>
 	public float maxMovement;
 
-	public CameraConfig() {
-	}
-
 	public CameraConfig(float aspect, float maxMovement) {
 		this.aspect = aspect;
 		this.maxMovement = maxMovement;

@@ -2,8 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 
 /// <summary>
-/// Flies a spawned ship along a named iTweenPath, from where it is through every node, and
-/// removes it at the end of the path.
+/// Flies a spawned ship along a named iTweenPath, from where it is through every node.
 /// </summary>
 public class EnemyShipMovement : Movement {
 
@@ -30,17 +29,6 @@ public class EnemyShipMovement : Movement {
 
 		LookAtType lookAt = lookAtPath ? LookAtType.NextPathNode : LookAtType.None;
 
-		Go.to(transform, path.GetPathLength() / speed, new TweenConfig().positionPath(path, false, lookAt).onComplete(
-			(theTween) => {
-				OnPathEnd();
-			}
-		));
-	}
-
-	/// <summary>
-	/// Paths lead out of the play area, so a ship that reaches the end is removed.
-	/// </summary>
-	protected virtual void OnPathEnd() {
-		Destroy(gameObject);
+		Go.to(transform, path.GetPathLength() / speed, new TweenConfig().positionPath(path, false, lookAt));
 	}
 }

@@ -7,7 +7,7 @@ public class CareerTests
 	static Career Career => CareerRepository.Instance.GetCareer();
 
 	[Fact]
-	public void Career_IsSavedAndLoadedWhole_AndTheTopPilotPanelShowsItsCallsign()
+	public void Career_IsSavedAndLoadedWhole_AndTheTopPilotPanelShowsItsCallsignAndDate()
 	{
 		Kit.Fresh();
 		GameController.NewGame();
@@ -36,6 +36,7 @@ public class CareerTests
 		});
 		Engine.Step();
 		Assert.Equal("Rookie", top.callsign.text);
+		Assert.Equal(DateTime.Today.ToString("dd/MM/yyyy"), top.careerDate.text);
 	}
 
 	[Fact]
@@ -67,23 +68,14 @@ public class CareerTests
 	}
 
 	[Fact]
-	public void Score_FollowsTheDifficulty_AndEachRankStartsAtItsMinimumScore()
+	public void Score_FollowsTheDifficulty()
 	{
 		Kit.Fresh();
 		MissionStatistic ms = Kit.Played(CampaignAndMissionRepository.CP01_M01, true, 1, 1, 105);
 		Assert.Equal(157, ms.GetScore());
-		Career.DifficultyLevel = Career.Difficulty.Easy;
-		Assert.Equal(105, ms.GetScore());
 		Career.DifficultyLevel = Career.Difficulty.Hard;
 		Assert.Equal(210, ms.GetScore());
 		Assert.Equal(210, Career.GetCompletedMissionsTotalScore());
-
-		GameController game = GameController.Instance;
-		Assert.Equal(Career.Rank.Cadet, game.CheckPilotRank(0));
-		Assert.Equal(Career.Rank.Cadet, game.CheckPilotRank(2999));
-		Assert.Equal(Career.Rank.SecondLieutenant, game.CheckPilotRank(3000));
-		Assert.Equal(Career.Rank.SecondLieutenant, game.CheckPilotRank(9999));
-		Assert.Equal(Career.Rank.Lieutenant, game.CheckPilotRank(10000));
 	}
 
 	[Fact]

@@ -58,9 +58,12 @@ public class CatalogueTests
 	}
 
 	[Fact]
-	public void BestRun_OnlyACompleteRunScoringAtLeastAsMuchReplacesTheKeptOne()
+	public void BestRun_ACompleteRunReplacesAnIncompleteOne_ElseOnlyWhenItScoresAtLeastAsMuch()
 	{
 		Kit.Fresh();
+		Kit.Played(First, false, 3, 3);
+		Kit.Played(First, true, 0, 3);
+		Assert.Equal((MissionStatistic.Status.Complete, 0), (Repo.GetMissionStatistic(First).status, Repo.GetMissionStatistic(First).GetScore()));
 		Kit.Played(First, true, 2, 2);
 		Kit.Played(First, true, 1, 1);
 		Assert.Equal(300, Repo.GetMissionStatistic(First).GetScore());
@@ -76,7 +79,7 @@ public class CatalogueTests
 	{
 		Kit.Fresh();
 		int Wings(int kills, bool complete) => Kit.Played(First, complete, kills, 20).GetNumberOfWingsWon();
-		Assert.Equal(1, Wings(1, true));
+		Assert.Equal(1, Wings(0, true));
 		Assert.Equal(1, Wings(10, true));
 		Assert.Equal(2, Wings(11, true));
 		Assert.Equal(2, Wings(17, true));

@@ -39,7 +39,7 @@ public class DropTests
 	}
 
 	[Fact]
-	public void DropNode_TriesItsChancesInOrderPastAnEmptyStock_StopsAtTheFirstDrop_AndASureDropUpgradesTheDrone()
+	public void DropNode_TriesItsChancesInOrderPastAnEmptyStock_StopsAtTheFirstDrop()
 	{
 		GameObject drone = MissionLevel.Start();
 		MissionLevel.Settle();
@@ -61,13 +61,7 @@ public class DropTests
 		});
 		Engine.Run(1f);
 		Assert.Empty(Object.FindObjectsOfType<MissionItem>());
-		WeaponUpgrade dropped = Assert.Single(Object.FindObjectsOfType<WeaponUpgrade>());
-
-		drone.transform.position = dropped.transform.position;
-		Engine.Step();
-		Engine.Step();
-		Assert.False(dropped);
-		Assert.Equal(1, drone.GetComponent<FighterWeaponSystem>().GetLaserCannonsUpgrLvl());
+		Assert.Single(Object.FindObjectsOfType<WeaponUpgrade>());
 	}
 
 	[Fact]

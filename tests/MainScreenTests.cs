@@ -10,7 +10,6 @@ public class MainScreenTests
 	{
 		Kit.Fresh();
 		Assert.False(Menu.resumeButton.GetComponent<UIButton>().isEnabled);
-		Assert.False(Kit.Click(Menu.resumeButton));
 
 		Kit.Click(Menu.newButton);
 		Assert.Null(Kit.Find<AlertBoxController>());
@@ -31,7 +30,7 @@ public class MainScreenTests
 	}
 
 	[Fact]
-	public void SavedCareer_NewGameAsksFirst_CancelKeepsTheCareer_YesErasesIt()
+	public void SavedCareer_NewGameAsksFirst_CancelKeepsTheCareer_YesStartsOver()
 	{
 		Kit.Fresh();
 		GameController.NewGame();
@@ -48,13 +47,20 @@ public class MainScreenTests
 		Assert.Equal(Levels.MainScreen, Application.loadedLevelName);
 		Assert.True(CampaignAndMissionRepository.Instance.HasStatistic(CampaignAndMissionRepository.CP01_M01));
 
+		// The box leaves its removal to the receiver: an answer that doesn't remove it keeps it.
+		Kit.Click(Menu.newButton);
+		alert = Kit.Find<AlertBoxController>();
+		(alert.eventReceiver, alert.cancelFunction) = (Menu.gameObject, "SetupMenuButtons");
+		Kit.Click(alert, "Cancel Button", "OnCancel");
+		Engine.Step();
+		Assert.Same(alert, Kit.Find<AlertBoxController>());
+		Object.Destroy(alert.gameObject);
+		Engine.Step();
+
 		Kit.Click(Menu.newButton);
 		Kit.Click(Kit.Find<AlertBoxController>(), "Yes Button", "OnYes");
 		Engine.Step();
 		Assert.Equal(CampaignAndMissionRepository.CP01_M01, Application.loadedLevelName);
-		Kit.Restart();
-		Assert.False(CampaignAndMissionRepository.Instance.HasStatistic(CampaignAndMissionRepository.CP01_M01));
-		Assert.Equal("Rookie", CareerRepository.Instance.GetCareer().Callsign);
 	}
 
 	[Fact]

@@ -18,7 +18,8 @@ public class MissionViewTests
 		Assert.Equal(new[] { Color.cyan, Color.cyan, Color.cyan }, Rings());
 		MissionLevel.Settle();
 		// The shield's sphere reaches past the hull, so a shot at its edge meets the shield alone.
-		drone.GetComponentInChildren<ForceShield>().GetComponent<SphereCollider>().radius = 4f;
+		ForceShield shield = drone.GetComponentInChildren<ForceShield>();
+		shield.GetComponent<SphereCollider>().radius = 4f;
 		Vector3 edge = drone.transform.position + new Vector3(3.5f, 0f, 0f);
 		EnemyShot(edge, 10);
 		Engine.Step();
@@ -30,6 +31,10 @@ public class MissionViewTests
 		Engine.Step();
 		Assert.Equal(new[] { Color.white, Color.white, Color.white }, Rings());
 		Assert.Equal("100 %", hud.droneLifePercent.text);
+		int left = shield.currentHitPoint;
+		EnemyShot(edge, 10);
+		Engine.Step();
+		Assert.Equal(left, shield.currentHitPoint);
 
 		EnemyShot(drone.transform.position, 45);
 		Engine.Step();

@@ -44,8 +44,7 @@ public class NavigationTests
 	public void NavigationButton_WithoutALevelStaysPut_AndRetryReloadsTheCurrentLevel()
 	{
 		Kit.Fresh(CampaignAndMissionRepository.CP01_M02);
-		Kit.Click(Button<NavigationButton>(""));
-		Engine.Step();
+		Assert.Contains("Trying to navigate no an unknown Level.", Kit.Log(() => Kit.Click(Button<NavigationButton>(""))));
 		Assert.Equal(CampaignAndMissionRepository.CP01_M02, Application.loadedLevelName);
 
 		RetryButton retry = Button<RetryButton>("Elsewhere");

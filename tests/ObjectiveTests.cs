@@ -80,7 +80,7 @@ public class ObjectiveTests
 	}
 
 	[Fact]
-	public void DestructionObjective_BarsCountEachMobsKills_AndAllMustBeMetAtTheFinish()
+	public void DestructionObjective_BarsCountEachMobsKills_AndAllMustBeMetAtTheFinish_EvenAMobThatNeverCame()
 	{
 		GameObject drone = MissionLevel.Start();
 		MissionLevel.Settle();
@@ -95,16 +95,19 @@ public class ObjectiveTests
 		Assert.Equal("mo_raider", bars[1].objectiveSprite.spriteName);
 		GameObject Spawn(GameObject prefab, float x) =>
 			(GameObject)Object.Instantiate(prefab, drone.transform.position + new Vector3(x, 0f, 10f), Quaternion.identity);
-		GameObject[] ships = { Spawn(drifter, 8f), Spawn(drifter, 12f), Spawn(drifter, 16f), Spawn(raider, -10f) };
+		GameObject[] ships = { Spawn(drifter, 8f), Spawn(drifter, 12f), Spawn(drifter, 16f) };
 		Engine.Step();
-		for (int i = 0; i < 3; i++) {
-			EnemyTests.Hit(ships[i], 1);
+		foreach (GameObject ship in ships) {
+			EnemyTests.Hit(ship, 1);
 		}
 		Assert.Equal("02 / 02", bars[0].countLabel.text);
 		Assert.Equal("00 / 01", bars[1].countLabel.text);
 		LevelController.Instance.HasReachedFinish = true;
 		Assert.False(objective.IsMissionComplete());
-		EnemyTests.Hit(ships[3], 1);
+		GameObject late = Spawn(raider, -10f);
+		Engine.Step();
+		Assert.False(objective.IsMissionComplete());
+		EnemyTests.Hit(late, 1);
 		Assert.Equal("01 / 01", bars[1].countLabel.text);
 		Assert.True(objective.IsMissionComplete());
 	}

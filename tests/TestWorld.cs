@@ -13,6 +13,7 @@ static class TestWorld
 
 	public static void Fresh()
 	{
+		if (PrefsPath != null) File.Delete(PrefsPath);
 		PrefsPath = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N") + ".prefs");
 		Environment.SetEnvironmentVariable("UNITY_PLAYERPREFS_PATH", PrefsPath);
 		Restart();
