@@ -11,9 +11,6 @@ public static class NGUITools {
 		return Attach(parent, go);
 	}
 
-	/// <summary>An empty child of parent.</summary>
-	public static GameObject AddChild(GameObject parent) { return Attach(parent, new GameObject()); }
-
 	/// <summary>Destroys obj; a GameObject leaves its parent at once, so a table repositioned right after no longer counts it.</summary>
 	public static void Destroy(Object obj) {
 		GameObject go = obj as GameObject;

@@ -58,5 +58,5 @@ public class UIButton : UIButtonColor {
 /// <summary>Keyboard/joystick navigation links between buttons (kept, not driven).</summary>
 public class UIButtonKeys : MonoBehaviour {
 	public bool startsSelected;
-	public UIButtonKeys selectOnUp, selectOnDown, selectOnLeft, selectOnRight;
+	public UIButtonKeys selectOnDown;
 }

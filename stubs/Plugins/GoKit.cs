@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 public enum EaseType { Linear, SineIn, SineOut, SineInOut, QuadIn, QuadOut }
-public enum LookAtType { None, NextPathNode, TargetTransform }
+public enum LookAtType { None, NextPathNode }
 
 /// <summary>A path through the given points, followed as straight segments.</summary>
 public class GoSpline {

@@ -21,8 +21,6 @@ public static class PlayGameServices {
 	/// <summary>Answers at once through GPGManager.authenticationFailedEvent.</summary>
 	public static void authenticate() { GPGManager.RaiseAuthenticationFailed("Google Play Game Services not available"); }
 
-	public static bool isSignedIn() { return false; }
-
 	public static void unlockAchievement(string achievementId, bool showsCompletionNotification) {
 		unlockedAchievements.Add(achievementId);
 		Debug.Log("Google Play: unlock achievement " + achievementId);

@@ -19,8 +19,6 @@ namespace UnityEngine
 		public bool CompareTag(string tag) => go.tag == tag;
 
 		public T GetComponent<T>() => go.GetComponent<T>();
-		public Component GetComponent(Type type) => go.GetComponent(type);
-		public T[] GetComponents<T>() => go.GetComponents<T>();
 		public T GetComponentInChildren<T>() => go.GetComponentInChildren<T>();
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) => go.GetComponentsInChildren<T>(includeInactive);
 
@@ -29,11 +27,6 @@ namespace UnityEngine
 		public Animation animation => go.animation;
 		public ParticleSystem particleSystem => go.particleSystem;
 		public Renderer renderer => go.renderer;
-
-		public void SendMessage(string methodName) => go.SendMessage(methodName);
-		public void SendMessage(string methodName, object value) => go.SendMessage(methodName, value);
-		public void SendMessage(string methodName, object value, SendMessageOptions options) => go.SendMessage(methodName, value, options);
-		public void SendMessage(string methodName, SendMessageOptions options) => go.SendMessage(methodName, options);
 	}
 
 	/// <summary>A component that can be enabled; MonoBehaviours get OnEnable/OnDisable when it changes on an active object.</summary>

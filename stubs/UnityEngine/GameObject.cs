@@ -11,7 +11,6 @@ namespace UnityEngine
 		internal bool isAsset, keep, activeRaw = true;
 		readonly Transform tr;
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name, params Type[] components)
 		{
 			this.name = name;
@@ -26,7 +25,6 @@ namespace UnityEngine
 		public GameObject gameObject => this;
 		public string tag { get; set; } = "Untagged";
 		public int layer { get; set; }
-		public bool CompareTag(string tag) => this.tag == tag;
 
 		public bool activeSelf => activeRaw;
 		public bool activeInHierarchy => activeRaw && (tr.parentRaw == null || tr.parentRaw.go.activeInHierarchy);
@@ -62,12 +60,6 @@ namespace UnityEngine
 			foreach (Component c in components) if (type.IsInstanceOfType(c)) return c;
 			return null;
 		}
-		public T[] GetComponents<T>()
-		{
-			var list = new List<T>();
-			foreach (Component c in components) if (c is T t) list.Add(t);
-			return list.ToArray();
-		}
 		public T GetComponentInChildren<T>()
 		{
 			if (!activeInHierarchy) return default;
@@ -95,7 +87,6 @@ namespace UnityEngine
 		public Renderer renderer => GetComponent<Renderer>();
 
 		public void SendMessage(string methodName) => Send(methodName, false, null, SendMessageOptions.RequireReceiver);
-		public void SendMessage(string methodName, object value) => Send(methodName, true, value, SendMessageOptions.RequireReceiver);
 		public void SendMessage(string methodName, object value, SendMessageOptions options) => Send(methodName, true, value, options);
 		public void SendMessage(string methodName, SendMessageOptions options) => Send(methodName, false, null, options);
 		void Send(string name, bool hasValue, object value, SendMessageOptions options)
@@ -118,12 +109,6 @@ namespace UnityEngine
 		{
 			foreach (GameObject go in Engine.scene) if (go.name == name && go.activeInHierarchy && !go.dying) return go;
 			return null;
-		}
-		public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
-		public static GameObject FindGameObjectWithTag(string tag)
-		{
-			GameObject[] all = FindGameObjectsWithTag(tag);
-			return all.Length > 0 ? all[0] : null;
 		}
 		public static GameObject[] FindGameObjectsWithTag(string tag) =>
 			Engine.scene.FindAll(go => go.tag == tag && go.activeInHierarchy && !go.dying).ToArray();

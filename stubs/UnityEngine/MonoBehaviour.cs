@@ -41,8 +41,6 @@ namespace UnityEngine
 			Engine.invokes.Add(new Invocation { owner = this, methodName = methodName, due = Time.time + time, rate = repeatRate });
 		public void CancelInvoke() => Engine.invokes.RemoveAll(i => ReferenceEquals(i.owner, this));
 		public void CancelInvoke(string methodName) => Engine.invokes.RemoveAll(i => ReferenceEquals(i.owner, this) && i.methodName == methodName);
-		public bool IsInvoking() => Engine.invokes.Exists(i => ReferenceEquals(i.owner, this));
-		public bool IsInvoking(string methodName) => Engine.invokes.Exists(i => ReferenceEquals(i.owner, this) && i.methodName == methodName);
 	}
 
 	/// <summary>Base of what a coroutine may yield.</summary>
@@ -54,12 +52,6 @@ namespace UnityEngine
 		internal readonly float seconds;
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
-
-	/// <summary>Resumes at the next frame here (no separate fixed step).</summary>
-	public sealed class WaitForFixedUpdate : YieldInstruction { }
-
-	/// <summary>Resumes at the next frame here.</summary>
-	public sealed class WaitForEndOfFrame : YieldInstruction { }
 
 	/// <summary>A running coroutine; yield it to wait until it ends.</summary>
 	public sealed class Coroutine : YieldInstruction

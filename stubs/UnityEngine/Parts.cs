@@ -58,7 +58,6 @@ namespace UnityEngine
 		float t0, start, speedRaw = 1f;
 
 		public AnimationClip clip => clipRaw;
-		public string name => nameRaw;
 		public float length => clipRaw != null ? clipRaw.length : 0f;
 		public float speed { get => speedRaw; set { t0 = time; start = Time.time; speedRaw = value; } }
 		public float time
@@ -117,7 +116,6 @@ namespace UnityEngine
 		public void Stop() { foreach (AnimationState s in states.Values) s.Stop(); }
 		public void Sample() { }
 		public bool isPlaying { get { foreach (AnimationState s in states.Values) if (s.Playing) return true; return false; } }
-		public bool IsPlaying(string name) => this[name]?.Playing ?? false;
 	}
 
 	/// <summary>Particle system flags holder.</summary>
@@ -126,8 +124,6 @@ namespace UnityEngine
 		bool playing;
 		public float playbackSpeed { get; set; } = 1f;
 		public float startLifetime { get; set; } = 5f;
-		public float emissionRate { get; set; } = 10f;
-		public bool isPlaying => playing;
 		public void Play() => playing = true;
 		public void Stop() => playing = false;
 	}
@@ -158,7 +154,6 @@ namespace UnityEngine
 			if (index >= positions.Count) SetVertexCount(index + 1);
 			positions[index] = position;
 		}
-		public Vector3 GetPosition(int index) => positions[index];
 	}
 
 	/// <summary>Holds a mesh.</summary>
@@ -171,10 +166,7 @@ namespace UnityEngine
 	public class Mesh : Object { }
 
 	/// <summary>Material asset (plain holder).</summary>
-	public class Material : Object
-	{
-		public Color color { get; set; } = Color.white;
-	}
+	public class Material : Object { }
 
 	/// <summary>Audio clip asset (plain holder).</summary>
 	public class AudioClip : Object { }
@@ -183,7 +175,6 @@ namespace UnityEngine
 	public class Light : Behaviour
 	{
 		public float intensity { get; set; } = 1f;
-		public Color color { get; set; } = Color.white;
 	}
 
 	/// <summary>Projector settings holder.</summary>

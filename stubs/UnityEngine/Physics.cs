@@ -11,7 +11,6 @@ namespace UnityEngine
 		internal override bool IsEnabled => enabledRaw;
 		public bool enabled { get => enabledRaw; set => enabledRaw = value; }
 		public bool isTrigger { get; set; }
-		public Bounds bounds => WorldBounds();
 		internal virtual Bounds WorldBounds() => Box(Vector3.zero, Vector3.one);
 		internal Bounds Box(Vector3 center, Vector3 size)
 		{
@@ -19,14 +18,6 @@ namespace UnityEngine
 			return new Bounds(transform.TransformPoint(center), new Vector3(Math.Abs(s.x), Math.Abs(s.y), Math.Abs(s.z)));
 		}
 		internal float MaxScale { get { Vector3 s = transform.lossyScale; return Mathf.Max(Math.Abs(s.x), Math.Abs(s.y), Math.Abs(s.z)); } }
-		public Rigidbody attachedRigidbody
-		{
-			get
-			{
-				for (Transform t = transform; t != null; t = t.parent) { Rigidbody r = t.GetComponent<Rigidbody>(); if (r != null) return r; }
-				return null;
-			}
-		}
 	}
 
 	/// <summary>Box collider.</summary>
@@ -84,7 +75,6 @@ namespace UnityEngine
 			transform.position += velocity * dt;
 		}
 		public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius) { }
-		public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius, float upwardsModifier) { }
 	}
 
 	/// <summary>Result of a raycast.</summary>
@@ -100,7 +90,6 @@ namespace UnityEngine
 	public static class Physics
 	{
 		public const int DefaultRaycastLayers = ~4;
-		public const int AllLayers = ~0;
 		static Dictionary<long, (Collider a, Collider b)> contacts = new Dictionary<long, (Collider, Collider)>();
 
 		static List<Collider> Colliders()
@@ -155,20 +144,6 @@ namespace UnityEngine
 			}
 			return found;
 		}
-		public static bool Raycast(Vector3 origin, Vector3 direction, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) =>
-			Raycast(new Ray(origin, direction), out _, distance, layerMask);
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) =>
-			Raycast(new Ray(origin, direction), out hitInfo, distance, layerMask);
-
-		public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask = AllLayers) =>
-			Colliders().FindAll(c =>
-			{
-				if ((layerMask & (1 << c.go.layer)) == 0) return false;
-				Bounds b = c.WorldBounds();
-				Vector3 min = b.min, max = b.max;
-				Vector3 q = new Vector3(Mathf.Clamp(position.x, min.x, max.x), Mathf.Clamp(position.y, min.y, max.y), Mathf.Clamp(position.z, min.z, max.z));
-				return (q - position).sqrMagnitude <= radius * radius;
-			}).ToArray();
 
 		/// <summary>Ray/box entry distance (rays starting inside a box don't hit it, as in Unity).</summary>
 		static bool Slab(Bounds b, Ray r, out float t)

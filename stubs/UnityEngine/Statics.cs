@@ -14,18 +14,17 @@ namespace UnityEngine
 		public static float deltaTime { get; internal set; }
 		public static float unscaledDeltaTime { get; internal set; }
 		public static float time { get; internal set; }
-		public static float fixedDeltaTime { get; set; } = 0.02f;
 		public static float realtimeSinceStartup { get; internal set; }
 		public static int frameCount { get; internal set; }
 		public static float timeScale { get => scale; set => scale = Math.Max(0f, value); }
-		internal static void Reset() { deltaTime = unscaledDeltaTime = time = realtimeSinceStartup = 0f; frameCount = 0; scale = 1f; fixedDeltaTime = 0.02f; }
+		internal static void Reset() { deltaTime = unscaledDeltaTime = time = realtimeSinceStartup = 0f; frameCount = 0; scale = 1f; }
 	}
 
 	/// <summary>Player platforms (values as in Unity 4).</summary>
 	public enum RuntimePlatform
 	{
-		OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, OSXWebPlayer = 3, WindowsWebPlayer = 5, WindowsEditor = 7,
-		IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, WP8Player = 20, BB10Player = 21
+		OSXEditor = 0, OSXWebPlayer = 3, WindowsWebPlayer = 5, WindowsEditor = 7,
+		IPhonePlayer = 8, LinuxPlayer = 13, WP8Player = 20, BB10Player = 21
 	}
 
 	/// <summary>Levels, platform, URL opening and quitting.</summary>
@@ -60,45 +59,34 @@ namespace UnityEngine
 		public static void Log(object message) => Console.WriteLine(Text(message));
 		public static void LogWarning(object message) => Console.WriteLine("Warning: " + Text(message));
 		public static void LogError(object message) => Console.WriteLine("Error: " + Text(message));
-		public static void DrawLine(Vector3 start, Vector3 end) { }
-		public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
 	}
 
 	/// <summary>Editor gizmos: nothing is drawn here.</summary>
 	public static class Gizmos
 	{
-		public static void DrawIcon(Vector3 center, string name) { }
 		public static void DrawIcon(Vector3 center, string name, bool allowScaling) { }
-		public static void DrawWireSphere(Vector3 center, float radius) { }
-		public static void DrawLine(Vector3 from, Vector3 to) { }
 	}
 
-	/// <summary>Input state set by the host (SetAxis, SetKey, SetButton); no joysticks.</summary>
+	/// <summary>Input state set by the host (SetAxis, SetKey); no joysticks.</summary>
 	public static class Input
 	{
 		static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
 		static readonly Dictionary<KeyCode, int> keys = new Dictionary<KeyCode, int>();
-		static readonly Dictionary<string, int> buttons = new Dictionary<string, int>();
 
 		public static string[] GetJoystickNames() => new string[0];
 		public static float GetAxis(string axisName) => axes.TryGetValue(axisName, out float v) ? v : 0f;
-		public static bool GetKey(KeyCode key) => keys.ContainsKey(key);
 		public static bool GetKeyDown(KeyCode key) => keys.TryGetValue(key, out int f) && f == Time.frameCount;
-		public static bool GetButton(string buttonName) => buttons.ContainsKey(buttonName);
-		public static bool GetButtonDown(string buttonName) => buttons.TryGetValue(buttonName, out int f) && f == Time.frameCount;
 
 		/// <summary>Host setter: the value GetAxis returns from now on.</summary>
 		public static void SetAxis(string name, float value) => axes[name] = value;
 		/// <summary>Host setter: press (GetKeyDown true during the next frame only) or release a key.</summary>
 		public static void SetKey(KeyCode key, bool down) => Set(keys, key, down);
-		/// <summary>Host setter: press or release a virtual button.</summary>
-		public static void SetButton(string name, bool down) => Set(buttons, name, down);
 		static void Set<K>(Dictionary<K, int> state, K k, bool down)
 		{
 			if (!down) state.Remove(k);
 			else if (!state.ContainsKey(k)) state[k] = Engine.inFrame ? Time.frameCount : Time.frameCount + 1;
 		}
-		internal static void Reset() { axes.Clear(); keys.Clear(); buttons.Clear(); }
+		internal static void Reset() { axes.Clear(); keys.Clear(); }
 	}
 
 	/// <summary>Saved preferences: kept in memory, written by Save() to the file named by UNITY_PLAYERPREFS_PATH
@@ -174,16 +162,13 @@ namespace UnityEngine
 	/// <summary>Whether SendMessage logs an error when nothing receives it.</summary>
 	public enum SendMessageOptions { RequireReceiver = 0, DontRequireReceiver = 1 }
 
-	/// <summary>Coordinate space for Translate/Rotate.</summary>
+	/// <summary>Coordinate space for Rotate.</summary>
 	public enum Space { World = 0, Self = 1 }
 
 	/// <summary>Keyboard keys (Unity's values).</summary>
 	public enum KeyCode
 	{
-		None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
-		Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-		A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-		UpArrow = 273, DownArrow = 274, RightArrow = 275, LeftArrow = 276
+		Alpha1 = 49, Alpha2 = 50, Alpha3 = 51
 	}
 
 	/// <summary>AddComponent adds the named components first when the object lacks them.</summary>
@@ -192,26 +177,9 @@ namespace UnityEngine
 	{
 		public Type m_Type0, m_Type1, m_Type2;
 		public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
-		public RequireComponent(Type requiredComponent, Type requiredComponent2) : this(requiredComponent) { m_Type1 = requiredComponent2; }
-		public RequireComponent(Type requiredComponent, Type requiredComponent2, Type requiredComponent3) : this(requiredComponent, requiredComponent2) { m_Type2 = requiredComponent3; }
 	}
 
 	/// <summary>Marks a non-public field as copied by Instantiate.</summary>
 	[AttributeUsage(AttributeTargets.Field)]
 	public sealed class SerializeField : Attribute { }
-
-	/// <summary>Inspector hint (no effect here).</summary>
-	[AttributeUsage(AttributeTargets.Field)]
-	public sealed class HideInInspector : Attribute { }
-
-	/// <summary>Editor hint (no effect here).</summary>
-	[AttributeUsage(AttributeTargets.Class)]
-	public sealed class ExecuteInEditMode : Attribute { }
-
-	/// <summary>Editor menu hint (no effect here).</summary>
-	[AttributeUsage(AttributeTargets.Class)]
-	public sealed class AddComponentMenu : Attribute
-	{
-		public AddComponentMenu(string menuName) { }
-	}
 }
