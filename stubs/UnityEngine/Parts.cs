@@ -53,7 +53,6 @@ namespace UnityEngine
 	public class AnimationState : TrackedReference
 	{
 		internal AnimationClip clipRaw;
-		internal string nameRaw;
 		bool on;
 		float t0, start, speedRaw = 1f;
 
@@ -97,7 +96,7 @@ namespace UnityEngine
 			set { clipRaw = value; if (value != null && !states.ContainsKey(value.name)) AddClip(value, value.name); }
 		}
 		public AnimationState this[string name] => states.TryGetValue(name, out AnimationState s) ? s : null;
-		public void AddClip(AnimationClip clip, string newName) => states[newName] = new AnimationState { clipRaw = clip, nameRaw = newName };
+		public void AddClip(AnimationClip clip, string newName) => states[newName] = new AnimationState { clipRaw = clip };
 		public AnimationClip GetClip(string name) => this[name]?.clip;
 		public bool Play() => clipRaw != null && Play(clipRaw.name);
 		public bool Play(string animation)
@@ -118,14 +117,13 @@ namespace UnityEngine
 		public bool isPlaying { get { foreach (AnimationState s in states.Values) if (s.Playing) return true; return false; } }
 	}
 
-	/// <summary>Particle system flags holder.</summary>
+	/// <summary>Particle system settings holder: Play and Stop show nothing.</summary>
 	public class ParticleSystem : Component
 	{
-		bool playing;
 		public float playbackSpeed { get; set; } = 1f;
 		public float startLifetime { get; set; } = 5f;
-		public void Play() => playing = true;
-		public void Stop() => playing = false;
+		public void Play() { }
+		public void Stop() { }
 	}
 
 	/// <summary>Renderer: visibility flag and material.</summary>
