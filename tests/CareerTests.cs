@@ -92,6 +92,7 @@ public class CareerTests
 		GameController.SaveGameData();
 
 		GameController.NewGame();
+		Assert.Equal(5, InventoryManager.Instance.ScienceCells);
 		Kit.Restart();
 		Assert.Equal(Career.Rank.Cadet, Career.PilotRank);
 		Assert.Empty(CampaignAndMissionRepository.Instance.GetMissionStatistics());

@@ -72,6 +72,8 @@ public class CatalogueTests
 		Assert.Equal(MissionStatistic.Status.Complete, Repo.GetMissionStatistic(First).status);
 		Kit.Played(First, true, 3, 3);
 		Assert.Equal(450, Repo.GetMissionStatistic(First).GetScore());
+		MissionStatistic tie = Kit.Played(First, true, 3, 4);
+		Assert.Same(tie, Repo.GetMissionStatistic(First));
 	}
 
 	[Fact]

@@ -22,7 +22,7 @@ public class DebugUITests
 				GameObject.Find("Level Controller").GetComponent<LevelController>().debugUIPrefab = prefab;
 			});
 		});
-		Engine.Run(0.5f);
+		Engine.Run(1.5f);
 		DebugUIController ui = Kit.Find<DebugUIController>();
 		Assert.Equal("00:00", ui.elapsedTime.text);
 		Assert.Equal("[FF0000]0.00[-]", ui.fps.text);

@@ -41,13 +41,13 @@ public class DropTests
 	[Fact]
 	public void DropNode_TriesItsChancesInOrderPastAnEmptyStock_StopsAtTheFirstDrop()
 	{
-		GameObject drone = MissionLevel.Start();
+		MissionLevel.Start();
 		MissionLevel.Settle();
-		GameObject upgrade = Engine.Prefab(() => {
-			GameObject go = new GameObject("Laser Upgrade");
+		GameObject Upgrade(WeaponUpgrade.UpgradeType type) => Engine.Prefab(() => {
+			GameObject go = new GameObject(type + " Upgrade");
 			go.tag = "WeaponUpgrade";
 			MissionLevel.Trigger(go, 2f);
-			go.AddComponent<WeaponUpgrade>().type = WeaponUpgrade.UpgradeType.LaserCannon;
+			go.AddComponent<WeaponUpgrade>().type = type;
 			return go;
 		});
 		DropManager.Instance.availableDrops[0].available = 0;
@@ -55,13 +55,13 @@ public class DropTests
 			MissionLevel.Trigger(go, 1f);
 			go.AddComponent<DropSystem>().dropChances.AddRange(new[] {
 				new DropChance { chance = 99f, collectiblePrefab = EnergyCell },
-				new DropChance { chance = 100f, collectiblePrefab = upgrade },
-				new DropChance { chance = 100f, collectiblePrefab = upgrade } });
+				new DropChance { chance = 100f, collectiblePrefab = Upgrade(WeaponUpgrade.UpgradeType.LaserCannon) },
+				new DropChance { chance = 100f, collectiblePrefab = Upgrade(WeaponUpgrade.UpgradeType.MissileLauncher) } });
 			go.AddComponent<DropNode>();
 		});
 		Engine.Run(1f);
 		Assert.Empty(Object.FindObjectsOfType<MissionItem>());
-		Assert.Single(Object.FindObjectsOfType<WeaponUpgrade>());
+		Assert.Equal(WeaponUpgrade.UpgradeType.LaserCannon, Assert.Single(Object.FindObjectsOfType<WeaponUpgrade>()).type);
 	}
 
 	[Fact]

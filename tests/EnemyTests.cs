@@ -131,6 +131,7 @@ public class EnemyTests
 		string life = HUDController.Instance.droneLifePercent.text;
 		Engine.Run(1.2f);
 		Assert.Equal(life, HUDController.Instance.droneLifePercent.text);
+		Assert.True(cannon.Deactivated);
 		Assert.True(Engine.RunUntil(() => HUDController.Instance.droneLifePercent.text != life, 1.6f));
 	}
 

@@ -48,6 +48,7 @@ public class LoadoutTests
 		Kit.Restart(Mission);
 		Assert.Equal(2, Fighter(DroneConfigController.LASER_CANNON).currentUpgradeLevel);
 		Assert.Equal("0", Config.scienceAvailableLabel.text);
+		Assert.Equal("11", Config.energyAvailableLabel.text);
 	}
 
 	[Fact]
@@ -78,6 +79,7 @@ public class LoadoutTests
 
 		AddEnergy(Row(DroneConfigController.NOVA_CANNON));
 		Assert.Equal(7, Inventory.EnergyCells);
+		Assert.True(Config.UseEnergyFromPool(DroneConfigController.SHIELD, 7));
 		Kit.Click(Config, "Abort Button", "OnClickAbort");
 		Assert.Equal(10, Inventory.EnergyCells);
 		Engine.Step();

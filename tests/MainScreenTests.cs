@@ -61,6 +61,7 @@ public class MainScreenTests
 		Kit.Click(Kit.Find<AlertBoxController>(), "Yes Button", "OnYes");
 		Engine.Step();
 		Assert.Equal(CampaignAndMissionRepository.CP01_M01, Application.loadedLevelName);
+		Assert.False(CampaignAndMissionRepository.Instance.HasStatistic(CampaignAndMissionRepository.CP01_M01));
 	}
 
 	[Fact]

@@ -154,6 +154,8 @@ public class MissionTests
 		Assert.Equal(0f, Time.timeScale);
 		Assert.Equal("SUCCESS", SummaryController.Instance.title.text);
 		Assert.Equal("[009900]450[-]", SummaryController.Instance.score.text);
+		Engine.Run(0.5f);
+		Assert.False(HUDPanelsController.Instance.hudDisplayController.gameObject.activeSelf);
 	}
 
 	[Fact]

@@ -44,7 +44,9 @@ public class NavigationTests
 	public void NavigationButton_WithoutALevelStaysPut_AndRetryReloadsTheCurrentLevel()
 	{
 		Kit.Fresh(CampaignAndMissionRepository.CP01_M02);
-		Assert.Contains("Trying to navigate no an unknown Level.", Kit.Log(() => Kit.Click(Button<NavigationButton>(""))));
+		string log = Kit.Log(() => Kit.Click(Button<NavigationButton>("")));
+		Assert.Contains("Trying to navigate no an unknown Level.", log);
+		Assert.DoesNotContain("couldn't be loaded", log);
 		Assert.Equal(CampaignAndMissionRepository.CP01_M02, Application.loadedLevelName);
 
 		RetryButton retry = Button<RetryButton>("Elsewhere");

@@ -136,6 +136,8 @@ public class ObjectiveTests
 		Assert.Equal(75f, MissionLevel.Stat.NpcShipHullIntegrity);
 		for (int i = 0; i < 3; i++) Hit();
 		Assert.False(freighter);
+		// Even at the finish, a lost escort is a failure.
+		LevelController.Instance.HasReachedFinish = true;
 		Engine.Run(3.9f);
 		Assert.False(SummaryController.Instance.summaryUI.activeSelf);
 		Engine.Run(0.2f);

@@ -43,5 +43,13 @@ public class PoolTests
 			shot = pool.Pop();
 			Assert.True(shot && shot.activeSelf);
 		}
+		// So is a still-active entry ahead of a free one.
+		GameObject busy = pool.Pop(), free = pool.Pop();
+		for (int i = 0; i < 15; i++) {
+			pool.Push(busy);
+			busy.SetActive(true);
+			pool.Push(free);
+			Assert.Same(free, pool.Pop());
+		}
 	}
 }

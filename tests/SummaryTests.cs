@@ -18,6 +18,8 @@ public class SummaryTests
 			level.InformEnemySpawn("Alien Fighter", 100, Destructible.MobType.Ship);
 			level.InformEnemyKill("Alien Fighter", 100, Destructible.MobType.Ship);
 		}
+		// A kill with no score: the kill list shows kills before spawns.
+		level.InformEnemyKill("Alien Fighter", 0, Destructible.MobType.Ship);
 		level.HasReachedFinish = true;
 		level.OnLevelEnd();
 		Engine.Run(0.5f);
@@ -26,7 +28,7 @@ public class SummaryTests
 		Assert.Equal(("SUCCESS", CampaignAndMissionRepository.CP01_M01, "[009900]450[-]"), (Summary.title.text, Summary.subtitle.text, Summary.score.text));
 		Assert.All(new[] { Summary.wingMedal1, Summary.wingMedal2, Summary.wingMedal3 }, w => Assert.Equal("wing_medal", w.spriteName));
 		Achievement perfect = AchievementManager.Instance.GetAchievement("Perfect Shootout");
-		Assert.Equal(new[] { "ACHIEVEMENTS UNLOCKED", perfect.name, perfect.description, "KILLS", "- Alien Fighter: (3 / 3)" }, TableTexts);
+		Assert.Equal(new[] { "ACHIEVEMENTS UNLOCKED", perfect.name, perfect.description, "KILLS", "- Alien Fighter: (4 / 3)" }, TableTexts);
 		Assert.True(Summary.outButton.controlRoomBtn.isEnabled);
 		Assert.Equal(Color.yellow, Summary.summaryTable.GetComponentInChildren<SummaryAchievementItem>().achievNameLabel.color);
 
@@ -97,8 +99,8 @@ public class SummaryTests
 		ms.AddSpawn("Alien Fighter", 100, Destructible.MobType.Ship);
 		ms.AddKill("Alien Fighter", 100, Destructible.MobType.Ship);
 		ms.status = MissionStatistic.Status.Complete;
-		ms.BossFightElapsedTime = 30f;
-		ms.NpcShipHullIntegrity = 100f;
+		ms.BossFightElapsedTime = AchievementController.Instance.longShotTimeLimit;
+		ms.NpcShipHullIntegrity = AchievementController.Instance.shieldHullIntegrityThreshold;
 		ms.ScienceCellsCollected = AchievementController.Instance.scienceSweepCellCount;
 		ms.AllDefenseObjectsAlive = true;
 		return ms;
@@ -109,32 +111,37 @@ public class SummaryTests
 	{
 		Kit.Fresh();
 		AchievementController rules = AchievementController.Instance;
-		var breaks = new Dictionary<string, Action<MissionStatistic>> {
-			{ "Perfect Shootout", s => s.AddSpawn("Alien Fighter", 100, Destructible.MobType.Ship) },
-			{ "Sneaky", s => s.TookCollisionDamage = true },
-			{ "Training is Over", s => s.status = MissionStatistic.Status.Incomplete },
-			{ "None Shall Pass", s => s.UsedExtraDrone = true },
-			{ "Long Shot", s => s.BossFightElapsedTime = rules.longShotTimeLimit + 1f },
-			{ "The Shield", s => s.NpcShipHullIntegrity = rules.shieldHullIntegrityThreshold - 1f },
-			{ "Air Superiority", s => s.BossFightElapsedTime = rules.airSuperiorityTimeLimit + 1f },
-			{ "Science Sweep", s => s.ScienceCellsCollected-- },
-			{ "Delayed Kill", s => s.BossLaunched = true },
-			{ "Bombs Forbidden", s => s.NpcShipBombed = true },
-			{ "Not a Target", s => s.TookRayGunDamage = true },
-			{ "Old School", s => s.UsedBlastCannon = true },
-			{ "Primary Target Only", s => s.AllDefenseObjectsAlive = false },
-			{ "Big Ships Can't Fly", s => s.BossLaunched = true },
-			{ "Grid Dancer", s => s.TookGridRayDamage = true },
-			{ "Rays Forbidden", s => s.TookRayGunDamage = true },
+		var breaks = new (string name, Action<MissionStatistic> brk)[] {
+			("Perfect Shootout", s => s.AddSpawn("Alien Fighter", 100, Destructible.MobType.Ship)),
+			("Sneaky", s => s.TookCollisionDamage = true),
+			("Training is Over", s => s.status = MissionStatistic.Status.Incomplete),
+			("None Shall Pass", s => s.UsedExtraDrone = true),
+			("Long Shot", s => s.BossFightElapsedTime = rules.longShotTimeLimit + 1f),
+			("Long Shot", s => s.BossFightElapsedTime = 0f),
+			("The Shield", s => s.NpcShipHullIntegrity = rules.shieldHullIntegrityThreshold - 1f),
+			("Air Superiority", s => s.BossFightElapsedTime = rules.airSuperiorityTimeLimit + 1f),
+			("Science Sweep", s => s.ScienceCellsCollected--),
+			("Delayed Kill", s => s.BossLaunched = true),
+			("Bombs Forbidden", s => s.NpcShipBombed = true),
+			("Not a Target", s => s.TookRayGunDamage = true),
+			("Old School", s => s.UsedBlastCannon = true),
+			("Old School", s => s.UsedMiniDrones = true),
+			("Primary Target Only", s => s.AllDefenseObjectsAlive = false),
+			("Big Ships Can't Fly", s => s.BossLaunched = true),
+			("Grid Dancer", s => s.TookGridRayDamage = true),
+			("Rays Forbidden", s => s.TookRayGunDamage = true),
 		};
-		Assert.Equal(CampaignAndMissionRepository.Instance.GetMissions().SelectMany(m => m.GetMissionAchievements()), breaks.Keys);
-		foreach (var rule in breaks) {
+		string[] names = breaks.Select(b => b.name).Distinct().ToArray();
+		Assert.Equal(CampaignAndMissionRepository.Instance.GetMissions().SelectMany(m => m.GetMissionAchievements()), names);
+		foreach (var (name, brk) in breaks) {
 			MissionStatistic broken = Flawless();
-			rule.Value(broken);
-			Assert.False(rules.CheckMissionAchievement(rule.Key, broken), rule.Key);
-			Assert.True(rules.CheckMissionAchievement(rule.Key, Flawless()), rule.Key);
-			Assert.Equal(Achievement.Status.Unlocked, AchievementManager.Instance.GetAchievement(rule.Key).CurrentStatus);
-			Assert.False(rules.CheckMissionAchievement(rule.Key, Flawless()), rule.Key);
+			brk(broken);
+			Assert.False(rules.CheckMissionAchievement(name, broken), name);
+		}
+		foreach (string name in names) {
+			Assert.True(rules.CheckMissionAchievement(name, Flawless()), name);
+			Assert.Equal(Achievement.Status.Unlocked, AchievementManager.Instance.GetAchievement(name).CurrentStatus);
+			Assert.False(rules.CheckMissionAchievement(name, Flawless()), name);
 		}
 	}
 
@@ -153,6 +160,8 @@ public class SummaryTests
 		Assert.True(rules.CheckCareerAchievement(bombardier.name));
 		Assert.False(rules.CheckCareerAchievement(bombardier.name));
 
+		Kit.Played(CampaignAndMissionRepository.CP01_M01, true);
+		Assert.False(rules.CheckCareerAchievement(AchievementManager.FLAWLESS_CAREER));
 		foreach (Mission m in CampaignAndMissionRepository.Instance.GetMissions()) {
 			Kit.Played(m.Name, true);
 		}

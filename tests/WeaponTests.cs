@@ -83,6 +83,7 @@ public class WeaponTests
 		Assert.True(MissionLevel.Stat.UsedBlastCannon);
 		Assert.Equal("1", button.roundsLeft.text);
 		Assert.Equal("I", button.upgradeLevel.text);
+		Assert.False(MissionLevel.Drone.GetComponentInChildren<BlastCannon>().IsSpecialReady());
 
 		Engine.Run(1.5f);
 		Assert.InRange(button.activeIconLocation.fillAmount, 0.4f, 0.6f);
@@ -302,7 +303,7 @@ public class WeaponTests
 		Bomb dropped = Object.FindObjectOfType<Bomb>();
 		Engine.Run(0.5f);
 		Assert.True(dropped.transform.position.y < drone.transform.position.y - 1f);
-		Assert.True(Engine.RunUntil(() => !dropped, 4f));
+		Assert.True(Engine.RunUntil(() => !dropped, 3f));
 	}
 
 	[Fact]
