@@ -52,6 +52,9 @@ public class AdvancedCannon : AdvancedWeapon
     protected virtual void OnDisable()
     {
         StopAutoFire();
+        // Deactivation stops a running burst or recharge, so their flags are cleared here.
+        firing = false;
+        recharging = false;
     }
 
     protected virtual void OnDestroy()

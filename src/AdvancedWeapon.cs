@@ -77,10 +77,11 @@ public abstract class AdvancedWeapon : MonoBehaviour
     public abstract void StopAutoFire();
 
     /// <summary>
-    /// This stays in force until it is called again. It is separate from the timed version below.
+    /// This stays in force until it is called again, and ends a timed deactivation still running.
     /// </summary>
     public virtual void Deactivate(bool deactivate)
     {
+        StopCoroutine("TemporaryDeactivate");
         deactivated = deactivate;
     }
 
@@ -90,7 +91,7 @@ public abstract class AdvancedWeapon : MonoBehaviour
         // is ignored and does not extend anything.
         if (!deactivated)
         {
-            StartCoroutine(TemporaryDeactivate(timeDeactivated));
+            StartCoroutine("TemporaryDeactivate", timeDeactivated);
         }
     }
 

@@ -36,12 +36,12 @@ public class BlinkingLight : MonoBehaviour
         if (elapsedTime < halfLife)
         {
             // Rate is maxIntensity per half cycle, so 8 over 0.5 seconds rises 16 per second,
-            // ignoring minIntensity.
-            lightCmp.intensity = lightCmp.intensity + (Time.deltaTime * (maxIntensity / halfLife));
+            // ignoring minIntensity. Either way the intensity stays between min and max.
+            lightCmp.intensity = Mathf.Clamp(lightCmp.intensity + (Time.deltaTime * (maxIntensity / halfLife)), minIntensity, maxIntensity);
         }
         else
         {
-            lightCmp.intensity = lightCmp.intensity - (Time.deltaTime * (maxIntensity / halfLife));
+            lightCmp.intensity = Mathf.Clamp(lightCmp.intensity - (Time.deltaTime * (maxIntensity / halfLife)), minIntensity, maxIntensity);
         }
        
     }

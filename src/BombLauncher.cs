@@ -63,9 +63,8 @@ public class BombLauncher : Weapon, SpecialWeapon {
 			hitObstacle = CheckLOS();
 		}
 		
-		// When both rays hit different objects, neither branch runs and the previous target and
-		// reticle material are kept.
-		if(!hitObstacle || !hitTarget){
+		// When both rays hit different objects, the barrel is blocked and there is no lock either.
+		if(!hitObstacle || !hitTarget || hitObstacle != hitTarget){
 			reticle.ShowLockOffTarget();
 			target = null;
 		} else if(hitObstacle == hitTarget){

@@ -381,6 +381,8 @@ public class CampaignAndMissionRepository
 			PlayerPrefs.SetInt(missionStat.Name+"_"+mobId+"_"+MOB_STAT_SCORE_VALUE, mobStat.baseScoreValue);
 			mobId++;
 		}
+		// A longer record saved before leaves rows past this one; the empty name ends the read here.
+		PlayerPrefs.DeleteKey(missionStat.Name+"_"+mobId+"_"+MOB_STAT_NAME);
 		
 		PlayerPrefs.Save();
 	}

@@ -61,6 +61,6 @@ public class DeathSequenceController : MonoBehaviour
 
 	protected virtual void OnCollisionEnter()
 	{
-		Go.killAllTweensWithTarget(this);
+		Go.killAllTweensWithTarget(cachedTransform);
 	}
 }

@@ -86,7 +86,11 @@ public class DefenseTurret : EnemyDestructible
 		{
 			targets.Remove(transform);
 		}
-		Undeploy();
+		// The turret closes only when no other target is left.
+		if (targets.Count == 0)
+		{
+			Undeploy();
+		}
 	}
 
 	protected void Deploy()

@@ -44,9 +44,9 @@ public class DropSystem : MonoBehaviour
             // Get the chance modified by the passing of the time
             chanceToBeDropped = dc.chance * GameController.Instance.GetDropChanceModifier();
 
-            // The int Range returns 0 to 99, so a chance of 30 wins on 31 of 100 rolls. Even a
-            // chance of 0 wins on a roll of 0.
-            if (UnityEngine.Random.Range(0, 100) <= chanceToBeDropped)
+            // The int Range returns 0 to 99, so a chance of 30 wins on 30 of 100 rolls and a
+            // chance of 0 never wins.
+            if (UnityEngine.Random.Range(0, 100) < chanceToBeDropped)
             {
                 // Get the collectible
                 Collectible collectible = collectibleObject.GetComponent<Collectible>();

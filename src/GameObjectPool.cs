@@ -67,9 +67,12 @@ public class GameObjectPool {
 				if(this.tryTentatives <= this.maxTryTentatives) {
 					return Pop();
 				}
+				// Past the cap the skipped entry is not handed out: a new instance ends the retries.
+				pooledObject = GetNewInstance();
+				this.tryTentatives = 0;
 			} 
-			// The retry counter is cleared after a retry within the cap (or in the empty-queue
-			// branch above), so later Pops start counting from zero.
+			// The retry counter is cleared after a retry within the cap (or past it, or in the
+			// empty-queue branch above), so later Pops start counting from zero.
 			if(this.tryTentatives > 0 && this.tryTentatives <= this.maxTryTentatives) {
 				this.tryTentatives = 0;
 			}

@@ -68,13 +68,12 @@ public class HUDController : MonoBehaviour {
 	}
 	
 	public void UpdateDroneLife(int currentHitPoint, int maxHitPoint) {
-		// Integer percent, e.g. 45 of 60 hit points gives 75. The branch raising values between 0
-		// and 1 never applies to an int.
+		// Integer percent, e.g. 45 of 60 hit points gives 75. A drone alive below 1 % shows 1 %.
 		int hitPointPercentage = (currentHitPoint * 100) / maxHitPoint;
 		
 		if(hitPointPercentage < 0)
 			hitPointPercentage = 0;
-		else if(hitPointPercentage > 0 && hitPointPercentage < 1)
+		else if(currentHitPoint > 0 && hitPointPercentage < 1)
 			hitPointPercentage = 1;
 		
 		droneLifePercent.text = hitPointPercentage.ToString() + " %";
@@ -166,6 +165,7 @@ public class HUDController : MonoBehaviour {
 				
 				if(!positionFound) {
 					Debug.LogError("No more Special Button positions available.");
+					return;
 				}
 			}
 			

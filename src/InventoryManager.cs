@@ -83,13 +83,13 @@ public class InventoryManager : MonoBehaviour {
 			
 			// Fighter equipment
 			foreach ( UpgradableEquipment equip in fighterUpgradableEquipments ) {
-				// A missing equipment key reads as 0 here, not the default level of 1.
-				equip.currentUpgradeLevel = PlayerPrefs.GetInt(EQUIP_LVL_UPGRADED + equip.code);
+				// A missing equipment key reads as the starting level of 1.
+				equip.currentUpgradeLevel = PlayerPrefs.GetInt(EQUIP_LVL_UPGRADED + equip.code, 1);
 			}
 			
 			// Gunship equipment
 			foreach ( UpgradableEquipment equip in gunshipUpgradableEquipments ) {
-				equip.currentUpgradeLevel = PlayerPrefs.GetInt(EQUIP_LVL_UPGRADED + equip.code);
+				equip.currentUpgradeLevel = PlayerPrefs.GetInt(EQUIP_LVL_UPGRADED + equip.code, 1);
 			}
 		}
 	}

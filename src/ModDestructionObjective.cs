@@ -11,8 +11,7 @@ public class ModDestructionObjective : BasicSurvivalObjective {
 	void Start () {
 		Messenger<string, int>.AddListener("Mob Destroyed", OnMobDestroyed);
 		
-		// The first bar sits at offset 0 and every later one at -40; the offset does not add up,
-		// so third and later bars share a position.
+		// The first bar sits at offset 0 and each later one 40 below the one before.
 		int modifier = 0;
 		foreach(KillObjective obj in killObjectives) {
 			var modVect = new Vector3(0, modifier, 0);
@@ -23,7 +22,7 @@ public class ModDestructionObjective : BasicSurvivalObjective {
 			
 			// Add throws on a duplicate mob name, so each mob can appear in only one objective.
 			objectivesMap.Add(obj.mob.mobName, obj);
-			modifier = -40;
+			modifier -= 40;
 		}
 	}
 	

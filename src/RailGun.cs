@@ -166,9 +166,9 @@ public class RailGun : AdvancedWeapon
 
         yield return waitTimeFireRate;
 
-        StartCoroutine (Cool ());
-
         _stage = Stages.Fired;
+
+        StartCoroutine (Cool ());
 	}
 	
 	protected IEnumerator Cool ()

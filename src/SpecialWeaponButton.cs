@@ -68,6 +68,9 @@ public class SpecialWeaponButton : MonoBehaviour {
 	private void OnDestroy() {
 		Messenger.RemoveListener(this.weaponCode + "Charges Updated", UpdateChargesLeft);
 		Messenger<int>.RemoveListener(this.weaponCode + "Special Weapon Upgraded", OnWeaponUpgraded);
+		if(this.btnEnabled) {
+			Messenger<float>.RemoveListener(this.weaponCode + "Special Weapon Fired", OnWeaponFired);
+		}
 	}
 
 	/// <summary>
@@ -102,8 +105,8 @@ public class SpecialWeaponButton : MonoBehaviour {
 	/// <param name="inactiveButtonIconName">Name of inactive icon.</param>
 	/// <param name="activeButtonIconName">Name of active icon.</param>
 	public void MountSpecialWeapon(SpecialWeapon specialWeapon, string weaponCode, string inactiveButtonIconName, string activeButtonIconName) {
-		// Each call adds one more weapon to the list, but the icons and weaponCode are
-		// overwritten, so the last weapon mounted decides which events the button listens to.
+		// Each call adds one more weapon to the list and overwrites the icons and weaponCode. The
+		// HUD mounts on a button only weapons of its code, which it listens to from the first.
 		this.specialWeapons.Add(specialWeapon);
 		this.inactiveIconName = inactiveButtonIconName;
 		this.inactiveIconLocation.spriteName = this.inactiveIconName;
@@ -113,8 +116,10 @@ public class SpecialWeaponButton : MonoBehaviour {
 		// The label is filled before subscribing so it shows the current charges even if no
 		// "Charges Updated" event ever arrives.
 		UpdateChargesLeft();
-		Messenger.AddListener(this.weaponCode + "Charges Updated", UpdateChargesLeft);
-		Messenger<int>.AddListener(this.weaponCode + "Special Weapon Upgraded", OnWeaponUpgraded);
+		if(this.specialWeapons.Count == 1) {
+			Messenger.AddListener(this.weaponCode + "Charges Updated", UpdateChargesLeft);
+			Messenger<int>.AddListener(this.weaponCode + "Special Weapon Upgraded", OnWeaponUpgraded);
+		}
 	}
 	
 	/// <summary>

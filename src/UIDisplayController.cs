@@ -8,6 +8,8 @@ public class UIDisplayController : MonoBehaviour {
 	
 	public virtual void Display()
 	{
+		// A Hide still sliding out is cancelled, so its callback leaves the window shown.
+		closing = false;
 		if(!gameObject.activeSelf)
 		{
 			gameObject.SetActive(true);

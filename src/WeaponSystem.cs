@@ -134,8 +134,10 @@ public class WeaponSystem : MonoBehaviour
 		{
 			Cannon cannon = cannons[i];
 			
-			// Unlike the other patterns, this does not check for null cannons.
-			cannon.FireSpread(spreadAngle);
+			if(cannon != null)
+			{
+				cannon.FireSpread(spreadAngle);
+			}
 		}
 	}
 	

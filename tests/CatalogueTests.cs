@@ -55,6 +55,12 @@ public class CatalogueTests
 		Assert.Equal((3, 2, 100), (fighter.spawnCount, fighter.killCount, fighter.baseScoreValue));
 		Assert.Equal((1, 1, 10), (asteroid.spawnCount, asteroid.killCount, asteroid.baseScoreValue));
 		Assert.False(Repo.HasStatistic(Second));
+
+		// A better run with fewer kinds of mob leaves none of the saved rows behind.
+		Kit.Played(First, true, 4, 4);
+		GameController.SaveGameData();
+		Kit.Restart();
+		Assert.Equal(new[] { "Alien Fighter" }, Repo.GetMissionStatistic(First).MobTable.Keys);
 	}
 
 	[Fact]

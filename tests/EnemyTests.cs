@@ -101,6 +101,12 @@ public class EnemyTests
 		Assert.Equal("100 %", HUDController.Instance.droneLifePercent.text);
 		Assert.True(Engine.RunUntil(() => HUDController.Instance.droneLifePercent.text == "95 %", 1f));
 
+		// A second target leaving the play area leaves the turret firing at the drone.
+		GameObject wingman = MissionLevel.Place("Wingman", turret.transform.position, "Player", go => MissionLevel.Trigger(go, 1f));
+		Engine.Step();
+		wingman.transform.position = new Vector3(5000f, 0f, 0f);
+		Assert.True(Engine.RunUntil(() => HUDController.Instance.droneLifePercent.text == "90 %", 1.5f));
+
 		Hit(turret.gameObject, 5);
 		Assert.False(MissionLevel.Stat.AllDefenseObjectsAlive);
 		Engine.Step();
@@ -160,6 +166,14 @@ public class EnemyTests
 		Assert.Equal(3, Shots("BURST").Length);
 		Engine.Run(0.3f);
 		Assert.Equal(4, Shots("BURST").Length);
+		// A burst cut short by deactivation does not keep the cannon from firing once enabled again.
+		AdvancedCannon cut = Cannon("CUT", new Vector3(5000f, 0f, 0f), c => { c.autoFire = true; c.firePattern = AdvancedCannon.FirePattern.Burst; c.burstShots = 3; });
+		Engine.Run(0.1f);
+		cut.gameObject.SetActive(false);
+		Engine.Step();
+		cut.gameObject.SetActive(true);
+		Engine.Run(0.9f);
+		Assert.Equal(4, Shots("CUT").Length);
 
 		float[] Yaws(string code) => Shots(code).Select(a => Mathf.Round((a.transform.eulerAngles.y + 180f) % 360f - 180f)).OrderBy(y => y).ToArray();
 		Cannon("FAN", new Vector3(2000f, 0f, 0f), c => { c.firePattern = AdvancedCannon.FirePattern.Spread; c.spreadAngle = 90f; c.spreadShots = 3; }).Fire();
@@ -174,6 +188,34 @@ public class EnemyTests
 		Assert.Empty(Shots("FAR"));
 		Assert.Single(Shots("NEAR"));
 		Assert.Empty(Shots("BLIND"));
+	}
+
+	[Fact]
+	public void WeaponSystem_SpreadsFromTheCannonsLeft_WhenOneIsDestroyed()
+	{
+		MissionLevel.Start();
+		WeaponSystem system = null;
+		MissionLevel.Place("Guns", new Vector3(1000f, 0f, 0f), null, go => {
+			system = go.AddComponent<WeaponSystem>();
+			system.activated = true;
+			system.autoFiringMode = false;
+			for (int i = 0; i < 2; i++) {
+				GameObject c = new GameObject("Cannon " + i);
+				c.transform.parent = go.transform;
+				c.transform.localPosition = Vector3.zero;
+				ProjectileCannon cannon = c.AddComponent<ProjectileCannon>();
+				cannon.ammoPrefab = WeaponTests.Shot<Ammo>("DMG-SPREAD", 1, "EnemyAmmo");
+				cannon.barrel = c.transform;
+				cannon.spreadShots = 3;
+				cannon.upgradeAmmoMaterials = new Material[0];
+				cannon.Upgrade();
+			}
+		});
+		Engine.Step();
+		Object.Destroy(system.transform.Find("Cannon 0").gameObject);
+		Engine.Step();
+		system.FireGuns(WeaponSystem.FirePattern.Spread90);
+		Assert.Equal(3, Object.FindObjectsOfType<Ammo>().Count(a => a.damagerCode == "DMG-SPREAD"));
 	}
 
 	[Fact]

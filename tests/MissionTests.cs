@@ -218,6 +218,12 @@ public class MissionTests
 		Assert.InRange(MissionLevel.Stat.MissionElapsedTime, elapsed + 0.9f, elapsed + 1.1f);
 		Assert.True(GameBoxMovement.Instance.transform.position.z > z);
 		Assert.NotNull(MissionLevel.Drone);
+
+		// Resumed before the HUD has slid out, the HUD stays.
+		panels.OnClickPauseGame();
+		panels.OnClickResumeGame();
+		Engine.Run(0.5f);
+		Assert.True(panels.hudDisplayController.gameObject.activeSelf);
 	}
 
 	[Fact]

@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -84,14 +85,15 @@ public class ObjectiveTests
 	{
 		GameObject drone = MissionLevel.Start();
 		MissionLevel.Settle();
-		GameObject drifter = MissionLevel.EnemyPrefab("Drifter", 1), raider = MissionLevel.EnemyPrefab("Raider", 1);
+		GameObject drifter = MissionLevel.EnemyPrefab("Drifter", 1), raider = MissionLevel.EnemyPrefab("Raider", 1), bulwark = MissionLevel.EnemyPrefab("Bulwark", 1);
 		ModDestructionObjective objective = Objective<ModDestructionObjective>(o => {
 			o.missionObjectiveHUDPrefab = BarPrefab();
 			o.killObjectives.Add(new KillObjective { mob = drifter.GetComponent<Destructible>(), minimumKillCount = 2, mobSprite = "mo_drifter" });
 			o.killObjectives.Add(new KillObjective { mob = raider.GetComponent<Destructible>(), minimumKillCount = 1, mobSprite = "mo_raider" });
+			o.killObjectives.Add(new KillObjective { mob = bulwark.GetComponent<Destructible>(), minimumKillCount = 1, mobSprite = "mo_bulwark" });
 		});
 		MissionObjectiveHUD[] bars = Bars();
-		Assert.Equal(new[] { 0f, -40f }, new[] { bars[0].transform.localPosition.y, bars[1].transform.localPosition.y });
+		Assert.Equal(new[] { 0f, -40f, -80f }, bars.Select(b => b.transform.localPosition.y));
 		Assert.Equal("mo_raider", bars[1].objectiveSprite.spriteName);
 		GameObject Spawn(GameObject prefab, float x) =>
 			(GameObject)Object.Instantiate(prefab, drone.transform.position + new Vector3(x, 0f, 10f), Quaternion.identity);
@@ -104,11 +106,12 @@ public class ObjectiveTests
 		Assert.Equal("00 / 01", bars[1].countLabel.text);
 		LevelController.Instance.HasReachedFinish = true;
 		Assert.False(objective.IsMissionComplete());
-		GameObject late = Spawn(raider, -10f);
+		GameObject late = Spawn(raider, -10f), last = Spawn(bulwark, -14f);
 		Engine.Step();
 		Assert.False(objective.IsMissionComplete());
 		EnemyTests.Hit(late, 1);
 		Assert.Equal("01 / 01", bars[1].countLabel.text);
+		EnemyTests.Hit(last, 1);
 		Assert.True(objective.IsMissionComplete());
 	}
 

@@ -51,5 +51,14 @@ public class PoolTests
 			pool.Push(free);
 			Assert.Same(free, pool.Pop());
 		}
+		// More destroyed entries in a row than the retries allow: a new instance, and the count starts over.
+		GameObject[] lost = new GameObject[12];
+		for (int i = 0; i < lost.Length; i++) lost[i] = pool.Pop();
+		foreach (GameObject g in lost) { pool.Push(g); Object.Destroy(g); }
+		pool.Push(free);
+		Engine.Step();
+		shot = pool.Pop();
+		Assert.True(shot && shot.activeSelf);
+		Assert.Same(free, pool.Pop());
 	}
 }
